@@ -1,0 +1,24 @@
+using CefSharp;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Controls.Primitives;
+using CefSharp.Wpf;
+namespace CommonLibrary.CefSharp.Controls
+{
+    public partial class H5Control : UserControl
+    {
+        public H5Control()
+        {
+            InitializeComponent();
+            Browser.UseLayoutRounding = true;
+            RenderOptions.SetBitmapScalingMode(Browser, BitmapScalingMode.LowQuality);
+            Browser.Margin = new Thickness(3, 0, 3, 3);
+            // Index 0 puts the browser beneath the loading and error overlays, which as later grid
+            // children draw on top.
+            Grd.Children.Insert(0, Browser);
+
+        }
+        public ChromiumWebBrowser Browser { get; set; } = new ChromiumWebBrowser();
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace MicroLecturerLive.View
+{
+    public partial class App : Application
+    {
+    }
+}

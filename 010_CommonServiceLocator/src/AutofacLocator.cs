@@ -1,0 +1,31 @@
+using Autofac;
+using System;
+
+namespace Common.ServiceLocator
+{
+    public static class AutofacLocator
+    {
+        private static Lazy<IContainer> _container;
+
+        public static IContainer Current
+        {
+            // Returns null until SetLocatorProvider has been called.
+            get { return _container?.Value; }
+        }
+
+        public static void SetLocatorProvider(Func<IContainer> container)
+        {
+            _container = new Lazy<IContainer>(container);
+        }
+
+        public static T ResolveScope<T>(this IContainer container)
+        {
+            // The scope is disposed on return, so a disposable service it created is disposed
+            // before the caller uses it.
+            using (var scope = container.BeginLifetimeScope())
+            {
+                return scope.Resolve<T>();
+            }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using Common.IM.Enums;
+using Common.IM.File;
+using Common.IM.TIMEntity.Message;
+using IMControl.MVPView;
+using System;
+using System.Windows;
+
+namespace IMControl.Model
+{
+    public class IMImageInfoModel : FileModelBase
+    {
+        static readonly String DefaultImg = "pack://application:,,,/IMControl;Component/Themes/Images/msg/fileLoading.png";
+        static readonly String FaildImg = "pack://application:,,,/IMControl;Component/Themes/Images/msg/downloadError.png";
+        static readonly String OverDateImg = "pack://application:,,,/IMControl;Component/Themes/Images/msg/fileoverdate.jpg";
+        /// <summary>
+        /// 大图地址
+        /// </summary>
+        public String LargePicPath { get; set; }
+        private Message message;
+        private String statustxt;
+        public IMImageInfoModel(Message msg)
+        {
+            this.message = msg;
+            // FilePath shows the loading placeholder until a status change replaces it.
+            this.FilePath = DefaultImg;
+        }
+
+        #region 状态文字
+        /// <summary>
+        /// The base runs first. Failed and SelfCancel switch to the error image, and OverTime to
+        /// the expired image. Success only sets the status text and keeps the current FilePath.
+        /// </summary>
+        protected override void TransferStatusChanged()
+        {
+            base.TransferStatusChanged();
+            if (this.TransferStatus == Common.IM.Enums.FileTransferStatus.Faild || this.TransferStatus == Common.IM.Enums.FileTransferStatus.SelfCancel)
+            {
+                this.FilePath = FaildImg;
+            }
+            else if (this.TransferStatus == Common.IM.Enums.FileTransferStatus.Success)
+            {
+                this.StatusText = "已发送";
+            }
+            else if (this.TransferStatus == Common.IM.Enums.FileTransferStatus.OverTime)
+            {
+                this.FilePath = OverDateImg;
+            }
+        }
+
+        /// <summary>
+        /// 接收的MSG BODY 对象
+        /// </summary>
+        public Message MsgItem
+        {
+            get { return message; }
+        }
+
+        public String StatusText
+        {
+            get { return statustxt; }
+            // Raises PropertyChanged under the exact property name so bound text refreshes.
+            set { statustxt = value; NotifyPropertyChanged("StatusText"); }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace MicroLecturer.Themes
+{
+    /// <summary>
+    /// Holds no members, so it carries no state or behavior.
+    /// </summary>
+    public class EmptyTheme
+    {
+    }
+}
