@@ -1,8 +1,0 @@
-using System.Windows;
-
-namespace MicroLecturerLive.View
-{
-    public partial class App : Application
-    {
-    }
-}
