@@ -116,11 +116,11 @@ namespace MicroLecturerMessenger
         private void RegistEvents()
         {
             // An explicit exit request and a forced IM login both end the program the same way.
-            Messenger.Default.Register<object>(this, MessengTokenOfUI.ExitProgram, obj =>
+            Messenger.Default.Register<object>(this, MessengTokenOfUI.ExitApp, obj =>
             {
                 this.ExitProgram();
             });
-            Messenger.Default.Register<object>(this, MessengTokenOfUI.ImLoginForcibly, obj =>
+            Messenger.Default.Register<object>(this, MessengTokenOfUI.OtherPlaceLogin, obj =>
             {
                 this.ExitProgram();
             });
@@ -271,7 +271,7 @@ namespace MicroLecturerMessenger
             YNDataAnalytics analytics = null;
             try
             {
-                string mainDict = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"UpdateConfig.ini");
+                string mainDict = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Update\UpdateConfig.ini");
                 string productCode = IniHelper.ReadValue(mainDict, "PreUpdateInfo", "ProductCode");
                 string provisionCode = IniHelper.ReadValue(mainDict, "PreUpdateInfo", "ProVersionCode");
                 analytics = YNDataAnalyticsManager.GetYNDataAnalytics(JsonConvert.SerializeObject, ProductLine.巡课宝_探针端, productCode, provisionCode);
@@ -309,9 +309,9 @@ namespace MicroLecturerMessenger
                     // A null name becomes empty so the name list keeps the same positions as the
                     // code list.
                     orgNames.Add(item.OrgName ?? string.Empty);
-                    // Only orgs with IsYnedut set and a non-empty BusinessPartyCode contribute.
+                    // Only orgs with IsDrareren set and a non-empty BusinessPartyCode contribute.
                     // With none, the joined string is empty.
-                    if (item.IsYnedut && !string.IsNullOrEmpty(item.BusinessPartyCode))
+                    if (item.IsDrareren && !string.IsNullOrEmpty(item.BusinessPartyCode))
                     {
                         businessPartyCodes.Add(item.BusinessPartyCode);
                     }
