@@ -6,7 +6,6 @@ using Common.CommonLibrary.Extensions;
 using CommonLibrary.CefSharp.Controls;
 using CommonLibrary.CefSharp.Handler;
 using Common.ServiceLocator;
-using Common.CommonLibrary.Message;
 using Common.ServiceWeb;
 
 namespace CommonLibrary.CefSharp
@@ -23,6 +22,7 @@ namespace CommonLibrary.CefSharp
 		    control.Browser.RequestHandler = AutofacLocator.Current.Resolve<IRequestHandler>();
 		    control.Browser.MenuHandler = AutofacLocator.Current.Resolve<IContextMenuHandler>();
 		    control.Browser.DragHandler = AutofacLocator.Current.Resolve<IDragHandler>();
+		    control.Browser.KeyboardHandler = AutofacLocator.Current.Resolve<IKeyboardHandler>();
             control.Browser.WpfKeyboardHandler = new global::CefSharp.Wpf.Experimental.WpfImeKeyboardHandler(control.Browser);
 		    control.Browser.DownloadHandler = new CefDownloadHandler();
 		    var helper = new CefVirtualKeyboardHelper(control.Browser);

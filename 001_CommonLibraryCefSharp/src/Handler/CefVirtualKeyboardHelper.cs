@@ -1,6 +1,5 @@
 using CefSharp;
 using CefSharp.Wpf;
-using Common.CommonLibrary.Message;
 using CommonLibrary.CefSharp.CefSharpIME;
 using CommonLibrary.CefSharp.CefSharpIME.InputPaneRcw;
 using System;
