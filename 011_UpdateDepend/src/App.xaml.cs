@@ -29,8 +29,7 @@ namespace UpdateDepend
                     LogHelper.InfoLog(this.GetType(), "没有获取到下载参数，取消下载。");
                     return;
                 }
-                var downParam = args[0].Replace("!~&$#", "\"");
-                downParam = downParam.Replace("*^&%", " ");
+                var downParam = UpdateHelper.DecodeArg(args[0]);
                 LogHelper.InfoLog(this.GetType(), "下载参数：\r\n" + downParam);
                 //解析参数
                 var argJson = downParam;

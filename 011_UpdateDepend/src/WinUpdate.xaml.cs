@@ -131,7 +131,7 @@ namespace UpdateDepend
                         this.ShowMessage("创建文件失败，请确保当前用户权限", "错误", MessageBoxButton.OK);
                         this.Close();
                         break;
-                    case DownloadStatus.DownloadError:
+                    case DownloadStatus.Fail:
                     default:
                         this.ShowMessage("下载更新文件失败，请重试。", "错误", MessageBoxButton.OK);
                         this.Close();

@@ -43,6 +43,14 @@ namespace UpdateDetection
         }
 
         /// <summary>
+        /// 保存不再提醒的版本
+        /// </summary>
+        public void SaveRemineVersion(string version)
+        {
+            new IniHelper(configFile).IniWriteValue(@"PreUpdateInfo", "RemineVersion", version);
+        }
+
+        /// <summary>
         /// 清除Config
         /// </summary>
         public void Clear()

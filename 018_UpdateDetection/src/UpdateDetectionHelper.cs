@@ -152,51 +152,59 @@ namespace UpdateDetection
             }
             else
             {
-                UpdateArgs args = new UpdateArgs();
-                args.Status = status;
-                args.IsRun = true;
-                args.IsExit = false;
-                args.ErrorMessage = message ?? string.Empty;
+                this.ShowCompletedOnWindow(status, message);
+            }
+        }
 
-                switch (status)
-                {
-                    case UpdateStatus.NoRefresh:
-                        this.updateWindow.ShowNoRefresh();
-                        break;
-                    case UpdateStatus.GetTokenError:
-                        this.updateWindow.ShowMessage("服务器连接异常！", "错误");
-                        break;
-                    case UpdateStatus.GetDependVersionError:
-                        this.updateWindow.ShowMessage("服务器连接异常！", "错误");
-                        break;
-                    case UpdateStatus.GetVersionError:
-                        this.updateWindow.ShowMessage("服务器连接异常！", "错误");
-                        break;
-                    case UpdateStatus.GetUpdateErrorLogin:
-                        this.updateWindow.ShowNoRefresh();
-                        break;
-                    case UpdateStatus.GetUpdateErrorUnLogin:
-                        this.updateWindow.ShowMessage("服务器连接异常！", "错误");
-                        break;
-                    case UpdateStatus.CancelUpdateExit:
-                        args.IsExit = true;
-                        break;
-                    case UpdateStatus.VersionHigh:
-                        this.updateWindow.ShowMessage("当前版本不可用，请卸载后安装：" + CommonHelper.GetShowVersion(message), "错误");
-                        break;
-                    case UpdateStatus.VersionUnExist:
-                        this.updateWindow.ShowMessage("服务器连接异常！", "错误");
-                        break;
-                    case UpdateStatus.DependVersionError:
-                        this.updateWindow.ShowMessage("服务器连接异常！", "错误");
-                        break;
-                    case UpdateStatus.StartUpdateError:
-                        break;
-                }
-                if (UpdateDetectionCompleted != null)
-                {
-                    UpdateDetectionCompleted(this, args);
-                }
+        /// <summary>
+        /// 未登录检测时在升级页面显示结果；用到升级窗口，单独成方法，登录后检测不加载界面
+        /// </summary>
+        private void ShowCompletedOnWindow(UpdateDetection.Enum.UpdateStatus status, string message)
+        {
+            UpdateArgs args = new UpdateArgs();
+            args.Status = status;
+            args.IsRun = true;
+            args.IsExit = false;
+            args.ErrorMessage = message ?? string.Empty;
+
+            switch (status)
+            {
+                case UpdateStatus.NoRefresh:
+                    this.updateWindow.ShowNoRefresh();
+                    break;
+                case UpdateStatus.GetTokenError:
+                    this.updateWindow.ShowMessage("服务器连接异常！", "错误");
+                    break;
+                case UpdateStatus.GetDependVersionError:
+                    this.updateWindow.ShowMessage("服务器连接异常！", "错误");
+                    break;
+                case UpdateStatus.GetVersionError:
+                    this.updateWindow.ShowMessage("服务器连接异常！", "错误");
+                    break;
+                case UpdateStatus.GetUpdateErrorLogin:
+                    this.updateWindow.ShowNoRefresh();
+                    break;
+                case UpdateStatus.GetUpdateErrorUnLogin:
+                    this.updateWindow.ShowMessage("服务器连接异常！", "错误");
+                    break;
+                case UpdateStatus.CancelUpdateExit:
+                    args.IsExit = true;
+                    break;
+                case UpdateStatus.VersionHigh:
+                    this.updateWindow.ShowMessage("当前版本不可用，请卸载后安装：" + CommonHelper.GetShowVersion(message), "错误");
+                    break;
+                case UpdateStatus.VersionUnExist:
+                    this.updateWindow.ShowMessage("服务器连接异常！", "错误");
+                    break;
+                case UpdateStatus.DependVersionError:
+                    this.updateWindow.ShowMessage("服务器连接异常！", "错误");
+                    break;
+                case UpdateStatus.StartUpdateError:
+                    break;
+            }
+            if (UpdateDetectionCompleted != null)
+            {
+                UpdateDetectionCompleted(this, args);
             }
         }
         #endregion 对外
@@ -442,9 +450,7 @@ namespace UpdateDetection
                 downloadArg.DownloadUrl = UrlHelper.GetDownloadFileUrl(UpdateConfig.Instance.Config.Address, result.AttachmentId);
                 downloadArg.ProductCode = UpdateConfig.Instance.Config.ProductCode;
                 downloadArg.ProVersionCode = result.NewesProVersionCode;
-                string args = SerializeHelper.JsonSerialize<DownloadArg>(downloadArg);
-                args = args.Replace("\"", @"!~&$#"); // 双字符""
-                args = args.Replace(" ", @"*^&%"); // 单字符空格
+                string args = CommonHelper.EncodeArg(downloadArg);
 
                 string dir = Path.GetDirectoryName(downloadArg.StartName);
                 string startupPath = Path.Combine(dir, "Update.exe");

@@ -94,6 +94,16 @@ namespace UpdateDepend.Common
         }
 
         /// <summary>
+        /// 下载参数解码：还原启动参数中替换掉的引号和空格，得到Json
+        /// </summary>
+        public static string DecodeArg(string arg)
+        {
+            var downParam = arg.Replace("!~&$#", "\"");
+            downParam = downParam.Replace("*^&%", " ");
+            return downParam;
+        }
+
+        /// <summary>
         /// 判断是否是自动刷新更新
         /// </summary>
         /// <param name="parm">传递的参数</param>

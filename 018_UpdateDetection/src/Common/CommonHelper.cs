@@ -67,6 +67,16 @@ namespace UpdateDetection.Common
 
         #endregion
 
+        /// <summary>
+        /// 下载参数编码：Json序列化后替换引号和空格，作为 Update.exe 的单个启动参数
+        /// </summary>
+        internal static string EncodeArg(DownloadArg downloadArg)
+        {
+            string args = SerializeHelper.JsonSerialize<DownloadArg>(downloadArg);
+            args = args.Replace("\"", @"!~&$#"); // 双字符""
+            args = args.Replace(" ", @"*^&%"); // 单字符空格
+            return args;
+        }
 
         /// <summary>
         /// 根据文件大小换算

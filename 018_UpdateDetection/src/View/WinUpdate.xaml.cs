@@ -226,6 +226,11 @@ namespace UpdateDetection.View
             }
             else if (tabUpdateFalse.IsSelected)
             {
+                // 勾选“不再提醒此版本”后关闭，记下该版本，下次启动不再提示
+                if (chkRemind.IsChecked == true)
+                {
+                    UpdateConfig.Instance.SaveRemineVersion(result.NewesProVersionCode);
+                }
                 helper.OnUpdateDetectionCompleted(UpdateStatus.CancelUpdateLogin, null);
             }
         }
