@@ -264,7 +264,7 @@ namespace Common.IM
                 GroupId = groupId,
                 Option = new GroupMemberGetInfoOption()
                 {
-                    InfoFlag = TIMGroupMemberInfoFlag.TIM_GROUP_MEMBER_INFO_IDENTIFIER | TIMGroupMemberInfoFlag.TIM_GROUP_MEMBER_INFO_MUTE_UNTIL | TIMGroupMemberInfoFlag.TIM_GROUP_MEMBER_INFO_JOIN_TIME,
+                    InfoFlag = TIMGroupMemberInfoFlag.None | TIMGroupMemberInfoFlag.ShutupUntill | TIMGroupMemberInfoFlag.JoinTime,
                     RoleFlag = TIMGroupMemberRoleFlag.All,
                     Customs = new string[0]
                 },

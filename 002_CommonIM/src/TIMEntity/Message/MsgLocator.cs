@@ -11,7 +11,7 @@ namespace Common.IM.TIMEntity.Message
     {
         /// <summary>会话 ID</summary>
         [JsonProperty("message_locator_conv_id")]
-        public bool ConvId{get;set;}
+        public string ConvId{get;set;}
 
         /// <summary>会话类型</summary>
         [JsonProperty("message_locator_conv_type")]
