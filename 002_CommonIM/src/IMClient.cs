@@ -702,7 +702,7 @@ namespace Common.IM
         public async Task<(CommResultInfo, UserProfile[])> GetUserProfile(string[] identifierArr)
         {
             // forceUpdate asks the SDK for fresh profiles instead of cached ones.
-            var param = new {forceUpdate = true, identifierArray = identifierArr};
+            var param = new FriendShipGetProfileListParam {ForceUpdate = true, Identifiers = identifierArr};
             var commResultInfo = await CommRun((commCallback, key) =>
             {
                 return NativeTIm.TIMProfileGetUserProfileList(param.JsonSerializeObject().ToUTF8Bytes(), commCallback, key);

@@ -21,9 +21,9 @@ namespace Common.IM.Service
         private string adminToken;
 
         /// <summary>
-        /// The im address
+        /// The im address（appSettings 的 timRestAddress，未设置时为腾讯云地址）
         /// </summary>
-        private readonly string IMAddress = "https://console.tim.qq.com/";
+        private readonly string IMAddress = System.Configuration.ConfigurationManager.AppSettings["timRestAddress"] ?? "https://console.tim.qq.com/";
 
         /// <summary>
         /// The admin identifier
