@@ -340,19 +340,21 @@ public static class NativeTIm
                     elems[i][key + "url"] = new Uri(stored).AbsoluteUri;
                     elems[i][key + (isFile ? "file_id" : "id")] = id;
                 }
-                elems[i][isFile ? "file_elem_file_size" : "image_elem_orig_pic_size"] = new FileInfo(path).Length;
-                uploads.Add(((uint)i, new FileInfo(path).Length));
+                var length = new FileInfo(path).Length;
+                elems[i][isFile ? "file_elem_file_size" : "image_elem_orig_pic_size"] = length;
+                uploads.Add(((uint)i, length));
             }
             list.Add(msg);
             var sent = View(msg, sender).ToString();
-            var upload = _sessions.TryGetValue(sender, out var own) ? own.Upload : null;
-            foreach (var (index, size) in upload == null ? uploads.Take(0) : uploads)
+            if (_sessions.TryGetValue(sender, out var own) && own.Upload != null)
             {
-                for (long cur = Math.Min(size, FileChunk); ; cur = Math.Min(size, cur + FileChunk))
+                foreach (var (index, size) in uploads)
                 {
-                    var done = cur;
-                    events.Add(() => WithNative(sent, p => upload(p, index, (uint)done, (uint)size, own.UploadUd)));
-                    if (cur >= size) break;
+                    for (long cur = 0; cur < size;)
+                    {
+                        var done = cur = Math.Min(size, cur + FileChunk);
+                        events.Add(() => WithNative(sent, p => own.Upload(p, index, (uint)done, (uint)size, own.UploadUd)));
+                    }
                 }
             }
             foreach (var user in recipients)
@@ -381,7 +383,7 @@ public static class NativeTIm
         return Run(cb, user_data, events =>
         {
             var param = JObject.Parse(Encoding.UTF8.GetString(json_get_msg_param));
-            var from = (long?)param["msg_getmsglist_param_last_msg"]?["message_seq"];
+            var from = (long?)(param["msg_getmsglist_param_last_msg"] as JObject)?["message_seq"];
             var count = (int?)param["msg_getmsglist_param_count"] ?? 0;
             IEnumerable<JObject> list = Messages(conv_type, _current, conv_id);
             list = (bool?)param["msg_getmsglist_param_is_forward"] == true
