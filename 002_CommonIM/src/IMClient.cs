@@ -264,7 +264,7 @@ namespace Common.IM
                 GroupId = groupId,
                 Option = new GroupMemberGetInfoOption()
                 {
-                    InfoFlag = TIMGroupMemberInfoFlag.TIM_GROUP_MEMBER_INFO_IDENTIFIER | TIMGroupMemberInfoFlag.TIM_GROUP_MEMBER_INFO_MUTE_UNTIL | TIMGroupMemberInfoFlag.TIM_GROUP_MEMBER_INFO_JOIN_TIME,
+                    InfoFlag = TIMGroupMemberInfoFlag.None | TIMGroupMemberInfoFlag.ShutupUntill | TIMGroupMemberInfoFlag.JoinTime,
                     RoleFlag = TIMGroupMemberRoleFlag.All,
                     Customs = new string[0]
                 },
@@ -702,7 +702,7 @@ namespace Common.IM
         public async Task<(CommResultInfo, UserProfile[])> GetUserProfile(string[] identifierArr)
         {
             // forceUpdate asks the SDK for fresh profiles instead of cached ones.
-            var param = new {forceUpdate = true, identifierArray = identifierArr};
+            var param = new FriendShipGetProfileListParam {ForceUpdate = true, Identifiers = identifierArr};
             var commResultInfo = await CommRun((commCallback, key) =>
             {
                 return NativeTIm.TIMProfileGetUserProfileList(param.JsonSerializeObject().ToUTF8Bytes(), commCallback, key);
