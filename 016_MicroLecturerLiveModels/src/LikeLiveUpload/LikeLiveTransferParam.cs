@@ -1,4 +1,3 @@
-using Common.Model.UploadAndDownload;
 using Newtonsoft.Json;
 
 namespace MicroLecturerLive.Models.LikeLiveUpload

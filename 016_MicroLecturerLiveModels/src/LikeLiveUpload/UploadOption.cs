@@ -1,5 +1,4 @@
-using Common.Model.UploadAndDownload;
-using MicroLecturerLive.Models.Converter;
+using Common.CommonLibrary.Utils;
 using Newtonsoft.Json;
 
 namespace MicroLecturerLive.Models.LikeLiveUpload
