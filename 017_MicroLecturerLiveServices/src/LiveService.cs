@@ -3,7 +3,6 @@ using MicroLecturerLive.IServices;
 using Common.IM.Enums;
 using Common.CommonLibrary.Extensions;
 using Common.Model.JsonBase;
-using Common.Model.Constants;
 using MicroLecturerLive.Models.Live;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,7 +52,7 @@ namespace MicroLecturerLive.Services
                 JsonResponseResultBase<PageInfo<LiveUserInfo>> resultInfo =
                     await _serviceClient.Get<JsonResponseResultBase<PageInfo<LiveUserInfo>>>(url, request, null);
 
-                if (resultInfo.Status != JsonResponseStatus.Success)
+                if (resultInfo.Status != ResponseStatus.Success)
                 {
                     return null;
                 }
@@ -86,7 +85,7 @@ namespace MicroLecturerLive.Services
             request["liveId"] = id;
             var urlStr = "live/begin";
             var result = await _serviceClient.Get<JsonResponseBase>(urlStr, request, null);
-            return result.Status == JsonResponseStatus.Success;
+            return result.Status == ResponseStatus.Success;
         }
 
         public async Task<bool> StopLive(string id)
@@ -96,7 +95,7 @@ namespace MicroLecturerLive.Services
             var urlStr = "live/finish";
 
             var result = await _serviceClient.Get<JsonResponseBase>(urlStr, request, null);
-            return result.Status == JsonResponseStatus.Success;
+            return result.Status == ResponseStatus.Success;
         }
 
         public async Task<bool> UpdateStudyRecord(StudentStudyRecord studentStudy)
@@ -107,7 +106,7 @@ namespace MicroLecturerLive.Services
 
             var result = await _serviceClient.PostJson<JsonResponseBase>(urlStr, requestStr, null, null);
 
-            return result.Status == JsonResponseStatus.Success;
+            return result.Status == ResponseStatus.Success;
         }
 
         public async Task<bool> UploadLiveVideo(LiveVideoUploadInfo info)
@@ -115,7 +114,7 @@ namespace MicroLecturerLive.Services
             var urlStr = "live/about/playback";
             var requestStr = info.JsonSerializeObject();
             var result = await _serviceClient.PostJson<JsonResponseBase>(urlStr, requestStr, null, null);
-            return result.Status == JsonResponseStatus.Success;
+            return result.Status == ResponseStatus.Success;
         }
 
         /// <summary>
@@ -127,7 +126,7 @@ namespace MicroLecturerLive.Services
             var url = "live/about/audit/list/0/10";
             Hashtable request = new Hashtable(1) { { "liveId", liveId } };
             var result = await _serviceClient.Get<JsonResponseResultBase<PageInfo<object>>>(url, request, null);
-            return result.Status == JsonResponseStatus.Success && result.Result.TotalElements > 0;
+            return result.Status == ResponseStatus.Success && result.Result.TotalElements > 0;
         }
 
         /// <summary>
