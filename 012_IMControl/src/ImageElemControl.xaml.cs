@@ -39,7 +39,7 @@ namespace IMControl
 
             var ctrl = d as ImageElemControl;
             IMImageInfoModel image = e.NewValue as IMImageInfoModel;
-            if(image!=null && image.TransferStatus != FileTransferStatus.FILE_TRANSFER_FAIL)
+            if(image!=null && image.TransferStatus != FileTransferStatus.ReciveFailed)
                 ctrl.CreateContextMenu();
         }
 
@@ -63,7 +63,7 @@ namespace IMControl
                 {
                     // Source must be non-null when a load fails. A menu already created is kept,
                     // and copying then does nothing.
-                    this.Source.TransferStatus = FileTransferStatus.FILE_TRANSFER_FAIL;
+                    this.Source.TransferStatus = FileTransferStatus.ReciveFailed;
                 };
             }
         }

@@ -20,5 +20,9 @@ namespace Common.IM.TIMEnum
         Video = 9,
         FriendChange = 10,
         ProfileChange = 11,
+        /// <summary>
+        /// 未知类型
+        /// </summary>
+        Unknown = -1,
     }
 }

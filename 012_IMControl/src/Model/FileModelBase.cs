@@ -36,7 +36,7 @@ namespace IMControl.Model
         protected virtual void TransferStatusChanged()
         {
             // This only ever sets the flag to true; no status shown here resets it to false.
-            if (transferStatus == FileTransferStatus.Transferring || transferStatus == FileTransferStatus.Receiving)
+            if (transferStatus == FileTransferStatus.FileSending || transferStatus == FileTransferStatus.FileDownloading)
             {
                 IsFileTransfering = true;
             }
@@ -80,7 +80,7 @@ namespace IMControl.Model
                 // TransferStatusChanged.
                 if (value > 99)
                 {
-                    TransferStatus = FileTransferStatus.Done;
+                    TransferStatus = FileTransferStatus.FileDownloadComplete;
                 }
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using Common.IM.Enums;
-using Common.IM.File;
 using Common.IM.TIMEntity.Message;
 using System.ComponentModel;
 

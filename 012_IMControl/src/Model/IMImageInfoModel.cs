@@ -1,7 +1,5 @@
 using Common.IM.Enums;
-using Common.IM.File;
 using Common.IM.TIMEntity.Message;
-using IMControl.MVPView;
 using System;
 using System.Windows;
 
@@ -27,21 +25,21 @@ namespace IMControl.Model
 
         #region 状态文字
         /// <summary>
-        /// The base runs first. Failed and SelfCancel switch to the error image, and OverTime to
-        /// the expired image. Success only sets the status text and keeps the current FilePath.
+        /// The base runs first. SendFailed and ReciveFailed switch to the error image, and FileOverDate
+        /// to the expired image. FileSendComplete only sets the status text and keeps the current FilePath.
         /// </summary>
         protected override void TransferStatusChanged()
         {
             base.TransferStatusChanged();
-            if (this.TransferStatus == Common.IM.Enums.FileTransferStatus.Faild || this.TransferStatus == Common.IM.Enums.FileTransferStatus.SelfCancel)
+            if (this.TransferStatus == Common.IM.Enums.FileTransferStatus.SendFailed || this.TransferStatus == Common.IM.Enums.FileTransferStatus.ReciveFailed)
             {
                 this.FilePath = FaildImg;
             }
-            else if (this.TransferStatus == Common.IM.Enums.FileTransferStatus.Success)
+            else if (this.TransferStatus == Common.IM.Enums.FileTransferStatus.FileSendComplete)
             {
                 this.StatusText = "已发送";
             }
-            else if (this.TransferStatus == Common.IM.Enums.FileTransferStatus.OverTime)
+            else if (this.TransferStatus == Common.IM.Enums.FileTransferStatus.FileOverDate)
             {
                 this.FilePath = OverDateImg;
             }

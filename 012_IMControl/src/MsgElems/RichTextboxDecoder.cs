@@ -49,10 +49,9 @@ namespace IMControl.MsgElems
         {
             timMessage = jsonTim;
 
-            // Captured once by the first instance and shared by all later ones. Headers strip this
-            // prefix from their timestamps.
-            if (NowDateStr == null)
-                NowDateStr = DateTime.Now.ToString("yyyy-MM-dd");
+            // Taken anew by each instance, so a date change is seen. Headers strip this prefix from
+            // their timestamps.
+            NowDateStr = DateTime.Now.ToString("yyyy-MM-dd");
             
             this.MouseDown += OnMouseLeftButtonDown;
             InitStyle();
@@ -90,8 +89,8 @@ namespace IMControl.MsgElems
         {
             List<ImageExtendControl> listImg = new List<ImageExtendControl>();
             // Returns at most one item, and only if the last visual added is an
-            // ImageExtendControl.
-            ImageExtendControl img = showItem as ImageExtendControl;
+            // ImageExtendControl or a picture element holding one.
+            ImageExtendControl img = (showItem as ImageElemControl)?.ImageControlUI ?? showItem as ImageExtendControl;
             if (img != null)
             {
                 listImg.Add(img);
@@ -111,7 +110,7 @@ namespace IMControl.MsgElems
             }
             else if (elem is GroupReportElem greport)
             {
-                if (greport.ReportType == TIMGroupReportType.KGroupInfoUpdate)
+                if (greport.ReportType == TIMGroupReportType.UserDefine)
                     sysmsg = greport.UserData;
             }
 
@@ -182,10 +181,10 @@ namespace IMControl.MsgElems
             {
                 switch (item.Type)
                 {
-                    case TIMElemType.kText: //文本消息
+                    case TIMElemType.Text: //文本消息
                         AppendText(content.Inlines, item, contentc);
                         break;
-                    case TIMElemType.kCustom: //自定义消息
+                    case TIMElemType.Custom: //自定义消息
                         CustomElem cm = item as CustomElem;
                         if (cm == null)
                             continue;
@@ -214,15 +213,16 @@ namespace IMControl.MsgElems
                                     System.Diagnostics.Process.Start(target.AbsoluteUri);
                                 }
                             };
+                            content.Inlines.Add(link);
                         }
                         break;
-                    case TIMElemType.kFace: //表情
+                    case TIMElemType.Face: //表情
                         AppendFace(content.Inlines, item);
                         break;
-                    case TIMElemType.kImage: //图片
+                    case TIMElemType.Image: //图片
                         AppendImage(content.Inlines, item);
                         break;
-                    case TIMElemType.kFile: //文件
+                    case TIMElemType.File: //文件
                         AppendFile(content.Inlines, item);
                         break;
                 }
@@ -467,7 +467,7 @@ namespace IMControl.MsgElems
                 }
                 // showItem holds only the last visual added. GetAllImages and Dispose see that one
                 // object only.
-                showItem = ucImg.ImageControlUI;
+                showItem = ucImg;
                 inlines.Add(ucImg);
                 // Marking every left press as handled stops the section's MouseDown, so clicking a
                 // picture does not select the message. Only a double-click opens the viewer, and

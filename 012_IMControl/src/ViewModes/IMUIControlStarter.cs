@@ -111,7 +111,8 @@ namespace IMControl.ViewModes
 				if(timer == null)
 				{
 
-					timer = new Timer(new TimerCallback(ReadHistory), null, 150, -1);
+					// 计时器在线程池上回调，读取历史要回到界面线程
+					timer = new Timer(state => viewRichTextBox.Dispatcher.InvokeAsync(() => ReadHistory(state)), null, 150, -1);
 				}
 				else
 				{
@@ -167,7 +168,7 @@ namespace IMControl.ViewModes
 				var sendmessage = new Message();
 				sendmessage.ConvId = currentConvInfo.Id;
 				sendmessage.ConvType = currentConvInfo.Type;
-				sendmessage.Platform = TIMPlatform.kWindows;
+				sendmessage.Platform = TIMPlatform.Windows;
 				if(imServercs.GetUserId() != null)
 					sendmessage.Sender = imServercs.GetUserId();
 				sendmessage.IsFromSelf = true;
@@ -192,11 +193,11 @@ namespace IMControl.ViewModes
 			var msgelem = message.Elems.FirstOrDefault();
 			if(msgelem == null) return null;
 			var itemtype = msgelem.Type;
-			if(itemtype == TIMElemType.kCustom || itemtype == TIMElemType.kUnknow)
+			if(itemtype == TIMElemType.Custom || itemtype == TIMElemType.Unknown)
 			{
 				return null;
 			}
-			if(itemtype == TIMElemType.kGroupTip)
+			if(itemtype == TIMElemType.GroupTips)
 			{
 				sendmessage.MsgType = (int)IMMessageType.MSG_TYPE_NOTICE;
 				string tempstr = null;
@@ -211,12 +212,12 @@ namespace IMControl.ViewModes
 					return null;
 				}
 				var mdate = DateTimeUtil.TimeStampToString(message.ServerTime);
-				if(tipElem.TipType == TIMGroupTipType.kJoin_Group)
+				if(tipElem.TipType == TIMGroupTipType.Invite)
 				{
 					// 用户入群提示
 					tempstr = mdate + "  " + "“" + usersStr + "”已被加入【“" + tipElem.GroupName + "”】班级群。";
 				}
-				else if(tipElem.TipType == TIMGroupTipType.kKickedOff)
+				else if(tipElem.TipType == TIMGroupTipType.Kick)
 				{
 					// 用户被踢
 					tempstr = mdate + "  " + "“" + usersStr + "”已被移出【“" + tipElem.GroupName + "”】班级群。";
@@ -278,11 +279,11 @@ namespace IMControl.ViewModes
 				if(block.MessageModel == null || block.MessageModel.IMMessage == null)
 				{
 					var firstdecoder = viewRichTextBox.Document.Blocks.FirstBlock as RichTextboxDecoder;
-					if(firstdecoder != null)
+					if(firstdecoder?.MessageModel != null)
 						seq = firstdecoder.MessageModel.IMMessage.Seq + Get_Msg_Count;
 				}
 				else
-					seq = block.MessageModel.IMMessage.Seq++;
+					seq = block.MessageModel.IMMessage.Seq + 1;
 			}
 			IMMessageModel modelMsg = null;
 			long servertime = DateTimeUtil.DateTimeToLongTimeStamp(DateTime.Now) / 1000;
@@ -312,12 +313,12 @@ namespace IMControl.ViewModes
 		//在发送时设置图片文件的缩略图，FileInfo等
 		private void PrepareMessageWhenSend(IMMessageModel senditm, TIMElemType itmtype)
 		{
-			if(itmtype == TIMElemType.kImage || itmtype == TIMElemType.kFile)
+			if(itmtype == TIMElemType.Image || itmtype == TIMElemType.File)
 			{
 				senditm.FileTaskId = Guid.NewGuid().ToString();
-				senditm.FileInfoModel.Tag = FileStatusTag.Up;
+				senditm.FileInfoModel.Tag = FileStatusTag.Send;
 				senditm.FileInfoModel.IsFileTransfering = true;
-				senditm.FileInfoModel.TransferStatus = FileTransferStatus.Transfering;
+				senditm.FileInfoModel.TransferStatus = FileTransferStatus.FileSending;
 				var firstelem = senditm.IMMessage.Elems.FirstOrDefault();
 				var fileElem = firstelem as FileElem;
 				if(fileElem != null)
@@ -363,10 +364,10 @@ namespace IMControl.ViewModes
 			else
 			{
 				if(iMMessage.FileInfoModel != null)
-					iMMessage.FileInfoModel.TransferStatus = FileTransferStatus.TransferFaild;
+					iMMessage.FileInfoModel.TransferStatus = FileTransferStatus.SendFailed;
 			}
 			iMMessage.IsSuccess = res;
-			return (ret.ErrCode == TIMErrCode.kSucc);
+			return (ret.ErrCode == TIMErrCode.ERR_SUCC);
 		}
 
 		//获取消息
@@ -414,12 +415,12 @@ namespace IMControl.ViewModes
 
 		private void AddNewMesg(Message msg)
 		{
-			if(msg.ConvType == TIMConvType.kSystem || currentConvInfo == null) return;
+			if(msg.ConvType == TIMConvType.System || currentConvInfo == null) return;
 			if(currentConvInfo.Id == msg.ConvId)
 			{
 				var vmssage = CreateAShowMessage(msg, true);
 				if(vmssage == null) return;
-				if(!(msg.IsFromSelf && msg.Platform == TIMPlatform.kWindows))
+				if(!(msg.IsFromSelf && msg.Platform == TIMPlatform.Windows))
 				{
 					queueMessage.Enqueue(vmssage);
 				}
@@ -508,7 +509,7 @@ namespace IMControl.ViewModes
 		protected void MessageReportReaded(Message lastmsg)
 		{
 			if(lastmsg == null || currentConvInfo == null) return;
-			imServercs.MessageReportReaded(currentConvInfo.Id, currentConvInfo.Type);
+			imServercs.MessageReportReaded(currentConvInfo.Id, currentConvInfo.Type, lastmsg);
 		}
 		private async void OpenImage(IMMessageModel vmodel)
 		{
@@ -529,8 +530,8 @@ namespace IMControl.ViewModes
 					//图片地址获取
 					var downErrorUrl = "pack://application:,,,/IMControl;Component/Themes/Images/msg/downloadError.png";
 
-					var bitmap = Common.CustomControls.WPFGif.ImageConvert.BitmapSourceToBitmap(downErrorDir);
-					bitmap?.Save(downErrorUrl);
+					var bitmap = Common.CustomControls.WPFGif.ImageConvert.BitmapSourceToBitmap(downErrorUrl);
+					bitmap?.Save(downErrorDir);
 					ImageInvalidPath = downErrorDir;
 				}
 				dir = ImageInvalidPath;
@@ -588,7 +589,6 @@ namespace IMControl.ViewModes
 			{
 				Process pcs = new Process();
 				pcs.StartInfo.FileName = imgpath;
-				pcs.StartInfo.Arguments = "rundl132.exe C://WINDOWS//system32//shimgvw.dll";
 				pcs.StartInfo.UseShellExecute = true;
 				pcs.StartInfo.CreateNoWindow = true;
 				pcs.Start();
@@ -633,14 +633,14 @@ namespace IMControl.ViewModes
 			watch.Start();
 
 			ComLogHelper.Info(GetType(), $"#438#download thumb img...start.1..#id={elem.ThumbId}, path={elem.ThumbUrl}#");
-			var runRet = await imServercs.DownloadUrl(elem.LargeUrl, savepath, (progressinfo) =>
+			var runRet = await imServercs.DownloadUrl(elem.ThumbUrl, savepath, (progressinfo) =>
 			{
 				if(progressinfo.GetPercent() > 99)
 					Task.FromResult(true);
 			});
 			watch.Stop();
 
-			if(runRet.ErrCode == Common.IM.TIMEnum.TIMErrCode.kSucc)
+			if(runRet.ErrCode == Common.IM.TIMEnum.TIMErrCode.ERR_SUCC)
 			{
 				ComLogHelper.Info(GetType(), $"#438#download thumb img...end.2..#id={elem.ThumbId},size={elem.ThumbPicSize},耗时(ms)={watch.ElapsedMilliseconds}#");
 				return true;
@@ -661,7 +661,7 @@ namespace IMControl.ViewModes
 			var runRet = await imServercs.DownloadUrl(downloadurl, savepath, (progressinfo) => { });
 			watch.Stop();
 
-			if(runRet.ErrCode == TIMErrCode.kSucc)
+			if(runRet.ErrCode == TIMErrCode.ERR_SUCC)
 			{
 				return true;
 			}
@@ -672,7 +672,7 @@ namespace IMControl.ViewModes
 		{
 			if(File.Exists(savepath) == true && MessageBox.Show("文件已经存在,是否覆盖？", "下载提示", MessageBoxButton.OKCancel) == MessageBoxResult.Cancel)
 			{
-				vmodel.FileInfoModel.TransferStatus = FileTransferStatus.CanOpen;
+				vmodel.FileInfoModel.TransferStatus = FileTransferStatus.FileOpen;
 				return;
 			}
 			var elem = vmodel.IMMessage.Elems.FirstOrDefault() as FileElem;
@@ -788,7 +788,7 @@ namespace IMControl.ViewModes
 					{
 						if(IsServerTimeValid(model.IMMessage.ServerTime))
 						{
-							model.FileInfoModel.TransferStatus = FileTransferStatus.Expired;
+							model.FileInfoModel.TransferStatus = FileTransferStatus.FileOverDate;
 						}
 						else
 						{
@@ -802,13 +802,13 @@ namespace IMControl.ViewModes
 						var wantedImgPath = GetImagePath(imgelem, realSavePath);
 						if(wantedImgPath == null)
 						{
-							model.FileInfoModel.TransferStatus = FileTransferStatus.Missed;
+							model.FileInfoModel.TransferStatus = FileTransferStatus.FileOverDate;
 							ComLogHelper.Debug("#109#图片可能已被清理# path=" + realSavePath);
 						}
 						else
 						{
 							model.FileInfoModel.FilePath = wantedImgPath;
-							model.FileInfoModel.Tag = FileStatusTag.Normal;
+							model.FileInfoModel.Tag = FileStatusTag.Show;
 						}
 					}
 					model.FileInfoModel.IsFileTransfering = false;
@@ -838,22 +838,22 @@ namespace IMControl.ViewModes
 					{
 						if(IsServerTimeValid(model.IMMessage.ServerTime))
 						{
-							model.FileInfoModel.TransferStatus = FileTransferStatus.Expired;
+							model.FileInfoModel.TransferStatus = FileTransferStatus.FileOverDate;
 						}
 						else
 						{
 							//需要下载
-							model.FileInfoModel.TransferStatus = FileTransferStatus.PreTransfer;
+							model.FileInfoModel.TransferStatus = FileTransferStatus.FileReceive;
 						}
 						return;
 					}
 					if(isFileExist == true)
 					{
-						model.FileInfoModel.TransferStatus = FileTransferStatus.CanOpen;
+						model.FileInfoModel.TransferStatus = FileTransferStatus.FileOpen;
 					}
 					else
 					{
-						model.FileInfoModel.TransferStatus = FileTransferStatus.Expired;
+						model.FileInfoModel.TransferStatus = FileTransferStatus.FileOverDate;
 					}
 				}
 			}
@@ -880,18 +880,18 @@ namespace IMControl.ViewModes
 				var realimgPath = GetImagePath(elem, savepath);
 				if(realimgPath == null)
 				{
-					vmodel.FileInfoModel.TransferStatus = FileTransferStatus.Expired;
+					vmodel.FileInfoModel.TransferStatus = FileTransferStatus.FileOverDate;
 					ComLogHelper.Debug("#109-2#图片可能已被清理# path=" + savepath);
 				}
 				else
 				{
 					vmodel.FileInfoModel.FileId = elem.LargeId;
 					vmodel.FileInfoModel.FilePath = realimgPath;
-					vmodel.FileInfoModel.Tag = FileStatusTag.Normal;
+					vmodel.FileInfoModel.Tag = FileStatusTag.Show;
 				}
 			}
 			else
-				vmodel.FileInfoModel.TransferStatus = FileTransferStatus.Expired;
+				vmodel.FileInfoModel.TransferStatus = FileTransferStatus.FileOverDate;
 		}
 
 		//将消息中的文件名转换为保存目录下的单个文件名

@@ -55,15 +55,18 @@ namespace IMControl.MsgElems.Emoticon
             return Thisobj;
         }
         /// <summary>
+        /// 表情表 Elfinface.xml 的来源，默认取程序集资源
+        /// </summary>
+        internal static Func<Stream> FaceXmlStream = () =>
+            System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/IMControl;Component/Themes/Images/faces/Elfinface.xml")).Stream;
+        /// <summary>
         /// 读取Default
         /// </summary>
         /// <returns></returns>
         private static List<ImageClass> ReadDefaultXML()
         {
             //获取XML文件
-            System.Windows.Resources.StreamResourceInfo image =
-                System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/IMControl;Component/Themes/Images/faces/Elfinface.xml"));
-            XmlTextReader r = new XmlTextReader(image.Stream);  //读入xml数据
+            XmlTextReader r = new XmlTextReader(FaceXmlStream());  //读入xml数据
 
             List<ImageClass> list = new List<ImageClass>();      //表情列表
             while (r.Read())  //开始读入xml

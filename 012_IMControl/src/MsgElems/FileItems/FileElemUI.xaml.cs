@@ -1,4 +1,3 @@
-using Common.Action;
 using Common.CustomControls;
 using Common.CustomControls.WPFGif;
 using Common.IM;
@@ -76,7 +75,7 @@ namespace IMControl.MsgElems.FileItems
         public static readonly DependencyProperty TransferStatusProperty
          = DependencyProperty.Register("TransferStatus", typeof(Common.IM.Enums.FileTransferStatus),
          typeof(UserControl),
-         new FrameworkPropertyMetadata(Common.IM.Enums.FileTransferStatus.初始化,
+         new FrameworkPropertyMetadata(Common.IM.Enums.FileTransferStatus.None,
              new PropertyChangedCallback(IsTransferStatusProperty_Changed)));
 
         /// <summary>
@@ -89,7 +88,7 @@ namespace IMControl.MsgElems.FileItems
         }
 
         /// <summary>
-        /// Shows one view per status. Statuses not listed, such as the default 初始化, leave
+        /// Shows one view per status. Statuses not listed, such as the default None, leave
         /// visibility as it was. Hidden keeps the element's layout space, unlike Collapsed.
         /// </summary>
         private static void IsTransferStatusProperty_Changed(object sender, DependencyPropertyChangedEventArgs e)
@@ -98,7 +97,8 @@ namespace IMControl.MsgElems.FileItems
             FileTransferStatus fs = (FileTransferStatus)e.NewValue;
             switch (fs)
             {
-                case FileTransferStatus.下载完成:
+                case FileTransferStatus.FileOpen:
+                case FileTransferStatus.FileDownloadComplete:
                     fileBar.PannelFileOpen.Visibility = Visibility.Visible;
                     fileBar.PannelProgress.Visibility = Visibility.Hidden;
                     fileBar.TxtFileOverDate.Visibility = Visibility.Hidden;
@@ -106,7 +106,7 @@ namespace IMControl.MsgElems.FileItems
                     fileBar.tranferSpanel.Visibility = Visibility.Hidden;
                     fileBar.UpdateLayout();
                     break;
-                case FileTransferStatus.过期:
+                case FileTransferStatus.FileOverDate:
                     fileBar.PannelFileOpen.Visibility = Visibility.Hidden;
                     fileBar.PannelProgress.Visibility = Visibility.Hidden;
                     fileBar.TxtFileOverDate.Visibility = Visibility.Visible;
@@ -114,7 +114,7 @@ namespace IMControl.MsgElems.FileItems
                     fileBar.TxtTransferStatus.Visibility = Visibility.Hidden;
                     fileBar.BtnFileReceive.Visibility = Visibility.Hidden;
                     break;
-                case FileTransferStatus.离线:
+                case FileTransferStatus.FileReceive:
                     fileBar.PannelFileOpen.Visibility = Visibility.Hidden;
                     fileBar.PannelProgress.Visibility = Visibility.Hidden;
                     fileBar.TxtFileOverDate.Visibility = Visibility.Hidden;
@@ -122,7 +122,7 @@ namespace IMControl.MsgElems.FileItems
                     fileBar.TxtTransferStatus.Visibility = Visibility.Hidden;
                     fileBar.BtnFileReceive.Visibility = Visibility.Visible;
                     break;
-                case FileTransferStatus.启动下载:
+                case FileTransferStatus.FileDownloading:
                     fileBar.PannelFileOpen.Visibility = Visibility.Hidden;
                     fileBar.PannelProgress.Visibility = Visibility.Visible;
                     fileBar.TxtFileOverDate.Visibility = Visibility.Hidden;
@@ -131,7 +131,7 @@ namespace IMControl.MsgElems.FileItems
                     fileBar.BtnFileReceive.Visibility = Visibility.Hidden;
                     fileBar.tranferSpanel.Visibility = Visibility.Visible;
                     break;
-                case FileTransferStatus.发送中:
+                case FileTransferStatus.FileSending:
                     fileBar.PannelFileOpen.Visibility = Visibility.Hidden;
                     fileBar.PannelProgress.Visibility = Visibility.Visible;
                     fileBar.TxtFileOverDate.Visibility = Visibility.Hidden;
@@ -155,12 +155,12 @@ namespace IMControl.MsgElems.FileItems
                 return;
             }
 
-            // If the file vanished after download, the item goes back to 离线, which shows the
+            // If the file vanished after download, the item goes back to FileReceive, which shows the
             // receive button again so the user can fetch it anew.
             if(!File.Exists(filepath.Trim()))
             {
                 DialogView.DialogHelper.ShowDialog("文件已被移动或删除，请重新下载。");
-                timMessage.FileInfoModel.TransferStatus = FileTransferStatus.离线;
+                timMessage.FileInfoModel.TransferStatus = FileTransferStatus.FileReceive;
                 return;
             }
             try
@@ -223,7 +223,7 @@ namespace IMControl.MsgElems.FileItems
                     Directory.CreateDirectory(fileForlder);
                 }
 
-                File.Create(fileName);
+                File.Create(fileName).Dispose();
                 using (System.Drawing.Icon icon = Icon.ExtractAssociatedIcon(fileName))
                 {
                     using (System.Drawing.Bitmap bitmap = icon.ToBitmap())
@@ -243,7 +243,7 @@ namespace IMControl.MsgElems.FileItems
         /// </summary>
         private void BtnFileReceive_Click(object sender, RoutedEventArgs e)
         {
-            ((IMControl.Model.IMFileInfoModel)this.DataContext).TransferStatus = FileTransferStatus.发送中;
+            ((IMControl.Model.IMFileInfoModel)this.DataContext).TransferStatus = FileTransferStatus.FileDownloading;
             this.timMessage.DownloadAction(this.timMessage, this.timMessage.FileInfoModel.FilePath);
         }
 

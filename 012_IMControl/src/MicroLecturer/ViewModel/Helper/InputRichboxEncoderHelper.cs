@@ -323,7 +323,7 @@ namespace MicroLecturer.ViewModel.Helper
             return new ImageElem
             {
                 OrigPath = filePath,
-                Level = TIMImageLevel.Ori,
+                Level = TIMImageLevel.Orig,
                 OrigPicSize = file.Length
             };
         }
@@ -352,7 +352,7 @@ namespace MicroLecturer.ViewModel.Helper
         {
             if (inline is Span span)
             {
-                foreach (Inline spanInline in span.Inlines)
+                foreach (Inline spanInline in span.Inlines.SelectMany(GetInlinesFromInline))
                 {
                     yield return spanInline;
                 }
@@ -448,7 +448,7 @@ namespace MicroLecturer.ViewModel.Helper
             return new ImageElem
             {
                 OrigPath = img.Location,
-                Level = TIMImageLevel.Ori,
+                Level = TIMImageLevel.Orig,
                 ThumbUrl = img.GifSource
             };
         }
@@ -723,7 +723,7 @@ namespace MicroLecturer.ViewModel.Helper
         /// <summary>
         /// Compared against the lower-cased extension including its dot, so ".EXE" matches ".exe".
         /// </summary>
-        private static string[] FileUnsupport = new string[] { ".bat", ".exe", ".reg", ".link", ".cmd" };
+        private static string[] FileUnsupport = new string[] { ".bat", ".exe", ".reg", ".lnk", ".cmd" };
         /// <summary>
         /// 100 MiB = 104,857,600 bytes. A file of exactly this size passes, because the check is
         /// strict greater-than.

@@ -1,0 +1,6 @@
+using System.Runtime.CompilerServices;
+using System.Windows;
+
+// 控件的默认模板在 Themes/Generic.xaml
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
+[assembly: InternalsVisibleTo("MicroLecturer.Tests")]
