@@ -98,7 +98,6 @@ namespace MicroLecturer.ViewModel
                 return;
             }
             DataSaveDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "YNSoft", "WJSmessenger", imId);
-            CommonDataHelper.UserDataSaveDir = DataSaveDir;
             await LoadConversationsAsync();
         }
 
