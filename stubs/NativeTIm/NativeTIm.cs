@@ -31,7 +31,7 @@ public static class NativeTIm
     public delegate void TIMGroupTipsEventCallbackDelegate(IntPtr json_group_tip_array, IntPtr user_data);
     public delegate void TIMLogCallbackDelegate(TIMLogLevel level, string log, IntPtr user_data);
 
-    private const int ErrInvalid = 6017, ErrNoPermission = 10007, ErrGroupNotFound = 10010, ErrAlreadyMember = 10013;
+    private const int ErrInvalid = 1, ErrNoPermission = 2, ErrGroupNotFound = 3, ErrAlreadyMember = 4;
     private const int MemberPageSize = 20, FileChunk = 64 * 1024;
     private static readonly string[] ModifyFields = { "group_name", "notification", "introduction", "face_url", "add_option",
         "max_member_num", "visible", "searchable", "is_shutup_all", "custom_info" };
