@@ -333,6 +333,8 @@ public static class NativeTIm
                 // 上传：复制进配置目录下的文件库，元素带上它的 URL 和文件号
                 var id = _uniqueId + "_" + i;
                 var stored = Path.Combine(_cfgPath ?? Path.GetTempPath(), "NativeTImFiles", id + Path.GetExtension(path));
+                // 图片号是聊天面板保存下载的文件名，带上扩展名
+                id = isFile ? id : Path.GetFileName(stored);
                 Directory.CreateDirectory(Path.GetDirectoryName(stored));
                 File.Copy(path, stored, true);
                 foreach (var key in isFile ? new[] { "file_elem_" } : new[] { "image_elem_orig_", "image_elem_thumb_", "image_elem_large_" })
@@ -577,7 +579,7 @@ public static class NativeTIm
     }
 
     /// <summary>
-    /// 某个用户看到的消息：是否自己发的，单聊的会话号是对方
+    /// 某个用户看到的消息：是否自己发的，单聊的会话号是对方；别人的消息不带发送方的本地路径
     /// </summary>
     private static JObject View(JObject msg, string viewer)
     {
@@ -587,6 +589,14 @@ public static class NativeTIm
         if ((int)msg["message_conv_type"] == (int)TIMConvType.C2C && sender != viewer)
         {
             view["message_conv_id"] = sender;
+        }
+        if (sender != viewer)
+        {
+            foreach (var elem in (view["message_elem_array"] as JArray ?? new JArray()).OfType<JObject>())
+            {
+                elem.Remove("file_elem_file_path");
+                elem.Remove("image_elem_orig_path");
+            }
         }
         return view;
     }

@@ -78,6 +78,7 @@ namespace MicroLecturer.Tests.Program
             await viewModel.ConnectAsync();
 
             Assert.True(viewModel.IMConection.IsLogin);
+            Assert.EndsWith(Path.Combine("WJSmessenger", "t1") + Path.DirectorySeparatorChar, viewModel.DataSaveDir);
             Assert.Equal(new[] { "s2", "s1" }, viewModel.Conversations.Select(c => c.ID));
             Assert.Equal(new[] { 2, 1 }, viewModel.Conversations.Select(c => c.UnReadedMessageCount));
 

@@ -55,7 +55,7 @@ namespace MicroLecturer.ViewModel
         public IMClient IMConection => _timServer.IMBase;
 
         /// <summary>
-        /// 图片、文件等数据的保存目录
+        /// 图片、文件等数据的保存目录，以分隔符结尾（聊天面板直接在其后拼接子目录）
         /// </summary>
         public string DataSaveDir { get => _dataSaveDir; private set => Set(ref _dataSaveDir, value); }
 
@@ -97,7 +97,7 @@ namespace MicroLecturer.ViewModel
                 ShowBubble("IM登录失败：" + result.ErrDesc, 3);
                 return;
             }
-            DataSaveDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "YNSoft", "WJSmessenger", imId);
+            DataSaveDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "YNSoft", "WJSmessenger", imId) + Path.DirectorySeparatorChar;
             await LoadConversationsAsync();
         }
 
@@ -147,14 +147,15 @@ namespace MicroLecturer.ViewModel
                 if (item == null)
                 {
                     item = CreateItem(new ConvInfo { Id = message.ConvId, Type = message.ConvType });
+                    Conversations.Insert(0, item);
                 }
                 else
                 {
-                    Conversations.Remove(item);
+                    // 移到最前而不移除，列表的选中项（当前会话）保持不变
+                    Conversations.Move(Conversations.IndexOf(item), 0);
                 }
                 item.LastMessage = message;
                 item.JsonItem.LastMsg = message;
-                Conversations.Insert(0, item);
                 if (item == SelectedConv)
                 {
                     ViewItemSource.Add(message);
