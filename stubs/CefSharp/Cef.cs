@@ -19,8 +19,6 @@ namespace CefSharp
             { "gif", "image/gif" }, { "svg", "image/svg+xml" }, { "mp4", "video/mp4" }, { "mp3", "audio/mpeg" }
         };
 
-        public static bool IsInitialized { get; private set; }
-
         /// <summary>
         /// Initialize 收到的设置
         /// </summary>
@@ -29,7 +27,6 @@ namespace CefSharp
         public static bool Initialize(CefSettings settings, bool performDependencyCheck = true, IBrowserProcessHandler browserProcessHandler = null)
         {
             Settings = settings;
-            IsInitialized = true;
             return true;
         }
 
@@ -49,7 +46,6 @@ namespace CefSharp
 
     public enum LogSeverity
     {
-        Default,
         Disable
     }
 

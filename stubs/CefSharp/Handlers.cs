@@ -49,9 +49,7 @@ namespace CefSharp
 
     public enum CefReturnValue
     {
-        Cancel,
-        Continue,
-        ContinueAsync
+        Continue
     }
 
     public interface IContextMenuHandler
@@ -82,7 +80,6 @@ namespace CefSharp
     [Flags]
     public enum CefEventFlags
     {
-        None = 0,
         ControlDown = 1 << 2
     }
 
@@ -94,10 +91,7 @@ namespace CefSharp
 
     public enum KeyType
     {
-        RawKeyDown,
-        KeyDown,
-        KeyUp,
-        Char
+        KeyUp
     }
 
     public interface IDragHandler
@@ -153,7 +147,6 @@ namespace CefSharp.Enums
 
     public enum TextInputMode
     {
-        Default,
         None
     }
 }

@@ -17,11 +17,6 @@ namespace CefSharp
         {
             _objects[name] = objectToBind;
         }
-
-        public bool IsBound(string name)
-        {
-            return _objects.ContainsKey(name);
-        }
     }
 }
 
@@ -52,7 +47,6 @@ namespace CefSharp.Wpf
         public JavascriptObjectRepository JavascriptObjectRepository { get; } = new JavascriptObjectRepository();
         public bool IsBrowserInitialized => false;
         public bool CanExecuteJavascriptInMainFrame => false;
-        public bool IsDisposed { get; private set; }
 
         public IBrowser GetBrowser()
         {
@@ -73,7 +67,6 @@ namespace CefSharp.Wpf
 
         public void Dispose()
         {
-            IsDisposed = true;
         }
     }
 }
@@ -81,15 +74,12 @@ namespace CefSharp.Wpf
 namespace CefSharp.Wpf.Experimental
 {
     /// <summary>
-    /// 输入法键盘处理器：只记下所属的浏览器控件
+    /// 输入法键盘处理器：没有内核，不处理输入
     /// </summary>
     public class WpfImeKeyboardHandler : IWpfKeyboardHandler
     {
         public WpfImeKeyboardHandler(ChromiumWebBrowser owner)
         {
-            Owner = owner;
         }
-
-        public ChromiumWebBrowser Owner { get; }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the SensorsAnalyticsYN analytics SDK (an outside analytics service, not served by a
-// package registry). It only keeps what the program registers; nothing is sent anywhere.
+// package registry). The calls the program makes take their arguments and keep nothing; nothing is
+// sent anywhere.
 using System;
 using System.Collections.Generic;
 
@@ -14,52 +15,24 @@ namespace SensorsAnalyticsYN
     }
 
     /// <summary>
-    /// 统计对象：保存注册的用户、机构、启动方式与超级属性
+    /// 统计对象：程序注册的用户、机构、启动方式与超级属性只被接收，不保存也不发送
     /// </summary>
     public class YNDataAnalytics
     {
-        public Func<object, string> Serializer { get; }
-        public ProductLine ProductLine { get; }
-        public string ProductCode { get; }
-        public string ProVersionCode { get; }
-        public string UserId { get; private set; }
-        public string OrgCodes { get; private set; }
-        public string OrgNames { get; private set; }
-        public bool IsAutoRun { get; private set; }
-        public Dictionary<string, object> SuperProperties { get; } = new Dictionary<string, object>();
+        public void RegisterUserId(string userId) { }
 
-        public YNDataAnalytics(Func<object, string> serializer, ProductLine productLine, string productCode, string proVersionCode)
-        {
-            Serializer = serializer;
-            ProductLine = productLine;
-            ProductCode = productCode;
-            ProVersionCode = proVersionCode;
-        }
+        public void RegisterOrgCode(string orgCodes, string orgNames) { }
 
-        public void RegisterUserId(string userId) => UserId = userId;
+        public void RegisterRunType(bool isAutoRun) { }
 
-        public void RegisterOrgCode(string orgCodes, string orgNames)
-        {
-            OrgCodes = orgCodes;
-            OrgNames = orgNames;
-        }
-
-        public void RegisterRunType(bool isAutoRun) => IsAutoRun = isAutoRun;
-
-        public void RegisterSuperPropperties(Dictionary<string, object> properties)
-        {
-            foreach (var item in properties)
-            {
-                SuperProperties[item.Key] = item.Value;
-            }
-        }
+        public void RegisterSuperPropperties(Dictionary<string, object> properties) { }
     }
 
     public static class YNDataAnalyticsManager
     {
         public static YNDataAnalytics GetYNDataAnalytics(Func<object, string> serializer, ProductLine productLine, string productCode, string proVersionCode)
         {
-            return new YNDataAnalytics(serializer, productLine, productCode, proVersionCode);
+            return new YNDataAnalytics();
         }
     }
 

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Common.IM;
 using Common.IM.Model;
-using Common.IM.TIMEntity.Group;
 using Common.IM.TIMEntity.Message;
 using Common.IM.TIMEnum;
 
@@ -22,24 +21,35 @@ namespace MicroLecturer.IServices
     /// </summary>
     public interface ITIMServercs
     {
+        /// <summary>
+        /// 初始化 IM SDK
+        /// </summary>
+        /// <param name="appId">应用号</param>
+        /// <returns></returns>
         bool TimInit(uint appId);
 
+        /// <summary>
+        /// Sdk对象
+        /// </summary>
         IMClient IMBase { get; }
 
+        /// <summary>
+        /// 登录 IM
+        /// </summary>
+        /// <param name="userId">IM 账号</param>
+        /// <param name="sign">用户签名</param>
+        /// <returns></returns>
         Task<CommResultInfo> TimLoginAsync(string userId, string sign);
 
-        Common.IM.TIMEntity.UserProfile.UserProfile CurrentUser { get; }
-
-        Task<GroupDetailInfo[]> TimGetGroupsAsync();
-
+        /// <summary>
+        /// 获取会话列表
+        /// </summary>
+        /// <returns></returns>
         Task<ConvInfo[]> TimGetConvsAsync();
 
-        Task TimCreateConvsAsync();
-
-        Task<GroupMemberInfo[]> TimGetGroupMemberAsync(string groupId);
-
+        /// <summary>
+        /// 收到新消息
+        /// </summary>
         event TimGetMsgHandle TimGetMsg;
-
-        event TimNetworkStatusChangedHandle TimNetworkStatusChanged;
     }
 }
