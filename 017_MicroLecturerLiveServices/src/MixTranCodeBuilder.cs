@@ -49,7 +49,6 @@ namespace MicroLecturerLive.Services
         /// </summary>
         public IMixTranCodeBuilder BuilderPresetLayout(Func<List<PresetLayoutConfigModel>> action)
         {
-            layoutParamsModel.PresetLayoutConfig?.Clear();
             layoutParamsModel.PresetLayoutConfig = action.Invoke();
             return this;
         }
@@ -61,12 +60,11 @@ namespace MicroLecturerLive.Services
         }
 
         /// <summary>
-        /// The builder and the layout model share the returned list. The Clear empties the previous
-        /// list, which also affects any caller still holding it.
+        /// The builder and the layout model share the returned list; a list set earlier is left as
+        /// the caller holds it.
         /// </summary>
         public IMixTranCodeBuilder SetMixVideoUids(Func<List<string>> action)
         {
-            mixUserIds.Clear();
             mixUserIds = action.Invoke();
             layoutParamsModel.MixVideoUids = mixUserIds;
             return this;

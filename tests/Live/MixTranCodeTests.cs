@@ -44,5 +44,31 @@ namespace MicroLecturer.Tests.Live
             Assert.StartsWith("/live/about/finish?", server.Requests[1].Url);
             Assert.Contains("roomId=123456789", server.Requests[1].Url);
         }
+
+        [Fact]
+        public void SettingTheSameUidListAgain_KeepsItsUids()
+        {
+            var builder = new MixTranCodeBuilder();
+            var uids = new List<string> { "t1" };
+            builder.SetMixVideoUids(() => uids);
+            uids.Add("s2");
+
+            var request = builder.SetMixVideoUids(() => uids).BuildMcuRequest();
+
+            Assert.Equal(new[] { "t1", "s2" }, request.layoutParamsModel.MixVideoUids);
+        }
+
+        [Fact]
+        public void SettingTheSameLayoutListAgain_KeepsItsSlots()
+        {
+            var builder = new MixTranCodeBuilder();
+            var slots = new List<PresetLayoutConfigModel> { new PresetLayoutConfigModel { UserId = "t1" } };
+            builder.BuilderPresetLayout(() => slots);
+            slots.Add(new PresetLayoutConfigModel { UserId = "s2" });
+
+            var request = builder.BuilderPresetLayout(() => slots).BuildMcuRequest();
+
+            Assert.Equal(2, request.layoutParamsModel.PresetLayoutConfig.Count);
+        }
     }
 }
