@@ -35,12 +35,11 @@ namespace MicroLecturer.Themes
                 }
                 // 同一个月内，数值型显示日期
 
-                // 是这个月，但时间除了天相等，不相等
-                if (dt.Year == now.Year && dt.Month == now.Month && dt.Day != now.Day)
+                // 是这个月，且日期早于今天
+                if (dt.Year == now.Year && dt.Month == now.Month && dt.Day < now.Day)
                 {
-                    // Only same-month dates reach here, so the day difference is positive for past
-                    // posts; a post dated later this month gives a negative offset and also yields
-                    // 昨天.
+                    // Only earlier days of this month reach here, so the day difference is positive;
+                    // a day later this month falls through to MM-dd below.
                     int offset = now.Day - dt.Day;
                     if (offset < 2)
                     {
