@@ -73,6 +73,21 @@ namespace MicroLecturer.Tests.IM
         }
 
         [Fact]
+        public async Task TimRestService_Querystate_WithoutToken_SignsForTheConfiguredAppId()
+        {
+            using var server = new TestServer((req, body) => (200, "{\"ActionStatus\":\"OK\"}"));
+            ConfigurationManager.AppSettings["timRestAddress"] = server.Address;
+            var service = new TimRestService();
+            service.Init("1400000001", null);
+
+            await service.Querystate(new[] { "s1" });
+
+            var sig = System.Web.HttpUtility.ParseQueryString(new Uri(server.Address + Assert.Single(server.Requests).Url.TrimStart('/')).Query)["usersig"];
+            var json = Convert.FromBase64String(sig.Replace('-', '+').Replace('_', '/').PadRight((sig.Length + 3) / 4 * 4, '='));
+            Assert.Equal(1400000001, (int)JObject.Parse(System.Text.Encoding.UTF8.GetString(json))["sdkappid"]);
+        }
+
+        [Fact]
         public void CustomPayloads_WriteAndReadTheTypeByItsWireText()
         {
             var elem = new CustomElem();

@@ -103,7 +103,7 @@ namespace Common.IM.Service
         /// <returns>Task&lt;System.String&gt;.</returns>
         private Task<string> GetUserSign(string userId)
         {
-            var api = new TLSSigAPIv2(0, "YOUR_SECRET_KEY");
+            var api = new TLSSigAPIv2(int.Parse(appId), "YOUR_SECRET_KEY");
             // The signature lifetime is 15552000 seconds, which is 180 days (180 × 86400).
             return Task.FromResult(api.GenSig(userId, 15552000));
         }
