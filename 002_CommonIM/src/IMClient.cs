@@ -97,9 +97,9 @@ namespace Common.IM
                 // stays null and the next successful login tries again.
                 try
                 {
-                    // The profile is loaded only when none is cached. Logout clears it, so a
-                    // different user logging in after a logout gets a fresh profile.
-                    if (currentUserProfile == null)
+                    // The profile is loaded only when none is cached for this user. Logout clears it,
+                    // and a different user logging in (also after a kick-off) gets a fresh profile.
+                    if (currentUserProfile?.Identifier != _userId)
                     {
                         (CommResultInfo comm, var newUserProfile) = await GetUserProfile(_userId);
                         currentUserProfile = newUserProfile;

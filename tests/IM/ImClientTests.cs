@@ -67,6 +67,20 @@ namespace MicroLecturer.Tests.IM
         }
 
         [Fact]
+        public async Task KickedOffline_ThenAnotherUserLogsIn_ProfileIsTheirs()
+        {
+            var client = await Start();
+            var kicked = new TaskCompletionSource();
+            client.OtherPlaceLogin += () => kicked.TrySetResult();
+            Assert.Equal(0, NativeTIm.TIMLogin("t1", "sig-t1", (code, desc, json, ud) => { }, IntPtr.Zero));
+            await kicked.Task.WaitAsync(TimeSpan.FromSeconds(5));
+
+            Assert.True(await client.Logout());
+            Assert.True(await client.Login("s1", "sig-s1"));
+            Assert.Equal("s1", client.CurrentUserProfile.Identifier);
+        }
+
+        [Fact]
         public async Task FailedCalls_EndWithFailedResult()
         {
             var client = await Start();
