@@ -455,11 +455,13 @@ namespace Common.IM
             // A non-success return value means the SDK refused the request at once and no callback
             // will ever arrive. So the task is completed here and the key removed; waiting on tcs
             // would hang for good.
-            if (!func(_commCallbackDelegate, Marshal.StringToHGlobalAnsi(key)).IsResultSuccess(out var timResult))
+            var userData = Marshal.StringToHGlobalAnsi(key);
+            if (!func(_commCallbackDelegate, userData).IsResultSuccess(out var timResult))
             {
                 tcs.TrySetResult(null);
                 await tcs.Task;
                 _messageCallback.Remove(key);
+                Marshal.FreeHGlobal(userData);
                 return new CommResultInfo()
                 {
                     Result = timResult
@@ -467,6 +469,7 @@ namespace Common.IM
             }
             await tcs.Task;
             _messageCallback.Remove(key);
+            Marshal.FreeHGlobal(userData);
             // A callback error code still comes back with Result = Success. Result only reports
             // whether the request was accepted, so callers must check ErrCode to tell whether the
             // operation itself worked.
