@@ -9,6 +9,7 @@ using Common.Model.Login;
 using Common.ServiceWeb;
 using MicroLecturer.Services;
 using MicroLecturer.ViewModel;
+using MicroLecturer.ViewModel.BaseData;
 using Xunit;
 
 // The IM stand-in keeps its state per process, so the test classes run one after another.
@@ -84,6 +85,13 @@ namespace MicroLecturer.Tests.Program
 
             viewModel.SelectedConv = viewModel.Conversations[1];
             Assert.Equal(0, viewModel.Conversations[1].UnReadedMessageCount);
+        }
+
+        [Fact]
+        public void Conversations_WithTheSameTime_KeepTheListOrderWhenSorted()
+        {
+            var items = new[] { ("a", 100L), ("b", 200L), ("c", 100L) }.Select(c => new ConversationItemVo(new ConvInfo { Id = c.Item1 }) { ClientTime = c.Item2 });
+            Assert.Equal(new[] { "b", "a", "c" }, items.OrderBy(c => c).Select(c => c.ID));
         }
     }
 }

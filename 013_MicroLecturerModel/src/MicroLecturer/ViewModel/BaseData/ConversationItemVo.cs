@@ -240,15 +240,17 @@ namespace MicroLecturer.ViewModel.BaseData
         private string sendername;
 
         /// <summary>
-        /// Sorts newest first: a larger ClientTime comes earlier, so 200 before 100.
+        /// Sorts newest first: a larger ClientTime comes earlier, so 200 before 100; equal times compare equal.
         /// </summary>
         public int CompareTo(object bobj)
         {
             ConversationItemVo obj = bobj as ConversationItemVo;
             if (obj != null)
             {
-                //自己的同步时间大于比较对象的同步时间 排在前面，否则后面
-                if (this.ClientTime <= obj.ClientTime)
+                //自己的同步时间大于比较对象的同步时间 排在前面，小于排在后面，相等不分先后
+                if (this.ClientTime == obj.ClientTime)
+                    return 0;
+                if (this.ClientTime < obj.ClientTime)
                     return 1;
                 else
                     return -1;
