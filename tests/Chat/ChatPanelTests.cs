@@ -93,6 +93,16 @@ namespace MicroLecturer.Tests.Chat
         }
 
         [Fact]
+        public void FileModel_TransferFlagClearsWhenTransferEnds()
+        {
+            var file = new IMFileInfoModel(new Message());
+            file.TransferStatus = FileTransferStatus.FileSending;
+            Assert.True(file.IsFileTransfering);
+            file.TransferStatus = FileTransferStatus.SendFailed;
+            Assert.False(file.IsFileTransfering);
+        }
+
+        [Fact]
         public void ImageModel_StatusPicksPlaceholderPicture()
         {
             const string Images = "pack://application:,,,/IMControl;Component/Themes/Images/msg/";

@@ -35,11 +35,8 @@ namespace IMControl.Model
         }
         protected virtual void TransferStatusChanged()
         {
-            // This only ever sets the flag to true; no status shown here resets it to false.
-            if (transferStatus == FileTransferStatus.FileSending || transferStatus == FileTransferStatus.FileDownloading)
-            {
-                IsFileTransfering = true;
-            }
+            // The flag is true only while sending or downloading; any other status clears it.
+            IsFileTransfering = transferStatus == FileTransferStatus.FileSending || transferStatus == FileTransferStatus.FileDownloading;
         }
 
         public string FileName
