@@ -142,10 +142,12 @@ namespace IMControl.Helper
 
         
 
-        public Boolean AppendMulitChatMessage(IEnumerable<IMMessageModel> msglst, Boolean add, long historyseq = 0)
+        public async System.Threading.Tasks.Task<Boolean> AppendMulitChatMessage(IEnumerable<IMMessageModel> msglst, Boolean add, long historyseq = 0)
         {
             Boolean ok = false;
-            this._viewMessgeBox.Dispatcher.Invoke(async () =>
+            // Invoke returns the batch's task at its first await; awaiting it returns only once
+            // every message is added.
+            await this._viewMessgeBox.Dispatcher.Invoke(async () =>
             {
                 var width = _viewMessgeBox.ActualWidth;
                 var onemsglst = msglst.ToList();
@@ -193,8 +195,9 @@ namespace IMControl.Helper
 
         public void Dispose()
         {
-            // Only the box reference is released. Blocks are not disposed here, so use ClearAll
-            // for that.
+            // Only the box reference and its menu handler are released. Blocks are not disposed
+            // here, so use ClearAll for that.
+            this._viewMessgeBox.ContextMenuOpening -= ViewMessgeBoxOnContextMenuOpening;
             this._viewMessgeBox = null;
         }
     }

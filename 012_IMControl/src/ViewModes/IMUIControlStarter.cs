@@ -496,7 +496,7 @@ namespace IMControl.ViewModes
 					}
 				}
 
-				viewRichboxHelper.AppendMulitChatMessage(models, isAppend, lastseq);
+				await viewRichboxHelper.AppendMulitChatMessage(models, isAppend, lastseq);
 			}
 			return isok;
 		}
@@ -570,7 +570,7 @@ namespace IMControl.ViewModes
 					ComLogHelper.Info(GetType(), "#438#download large img....1..#id=" + fid + ",url=" + downloadurl);
 					var savepath = GetFileSaveDir(IMSaveDataType.Image, convid);
 					savepath = savepath + fid;
-					var res = await DownLoadNormalImage(downloadurl, savepath);
+					var res = await DownLoadNormalImage(downloadurl, tempFilePath);
 					ComLogHelper.Info(GetType(), $"#438#download large img...2..#id={fid},size={downloadurl},耗时(ms)={watch.ElapsedMilliseconds}#");
 					watch.Stop();
 					if(res == false) return;
@@ -734,6 +734,9 @@ namespace IMControl.ViewModes
 		public void Dispose()
 		{
 			_isExit = true;
+			if(viewMessages != null)
+				viewMessages.CollectionChanged -= ViewSourceDataCollectionChanged;
+			timer?.Dispose();
 		}
 		private void CreateRecvieMessageTask()
 		{
