@@ -239,6 +239,12 @@ namespace MicroLecturer.ViewModel.Helper
                 {
                     if (container.Child is Image image)
                     {
+                        // Text read before the picture is sent ahead of it.
+                        if (builder.Length > 0)
+                        {
+                            datas.Add(GetTextDecode(builder.ToString()));
+                            builder.Clear();
+                        }
                         ImageElem imageEle = GetImageEncoder(image);
                         datas.Add(imageEle);
                     }
@@ -247,7 +253,8 @@ namespace MicroLecturer.ViewModel.Helper
 
                 if (block is Section section)
                 {
-                    var subData = ParserFirstRichtextData(section.Blocks);
+                    // An empty section yields null and adds nothing.
+                    var subData = ParserFirstRichtextData(section.Blocks) ?? Enumerable.Empty<Elem>();
                     // A section that yields only one text element has that text merged into the
                     // surrounding text rather than sent separately. Its Content is JSON (see
                     // GetTextDecode), so it is unwrapped first. If deserializing fails or yields
@@ -255,6 +262,12 @@ namespace MicroLecturer.ViewModel.Helper
                     TextElem text = subData.Count() == 1 ? subData.FirstOrDefault() as TextElem : null;
                     if (text != null)
                     {
+                        // Like a paragraph's, the text of a section after the first block starts
+                        // on a new line.
+                        if (index > 0)
+                        {
+                            builder.Append("\n");
+                        }
                         try
                         {
                             TextElemContent content = text.Content.JsonDeserializeObject<TextElemContent>();
@@ -274,12 +287,13 @@ namespace MicroLecturer.ViewModel.Helper
                     }
                     else
                     {
+                        // Text read before the section is sent ahead of its elements.
+                        if (builder.Length > 0)
+                        {
+                            datas.Add(GetTextDecode(builder.ToString()));
+                            builder.Clear();
+                        }
                         datas.AddRange(subData);
-                    }
-
-                    if (index != blockCount - 1)
-                    {
-                        builder.Append("\n");
                     }
                 }
             }
@@ -676,9 +690,9 @@ namespace MicroLecturer.ViewModel.Helper
             {
                 string xmlTxt = XamlWriter.Save(richText.Document);
                 // Pictures and emoticons are counted by matching their element tag in the
-                // serialized XAML. Ten or more matches reject the message.
+                // serialized XAML. More than ten matches reject the message.
                 Regex reImg = new Regex(@"\<ccc:ImageExtendControl ", RegexOptions.Multiline);
-                if (reImg.Matches(xmlTxt).Count >= 10)
+                if (reImg.Matches(xmlTxt).Count > 10)
                 {
                     message = "每条消息允许添加的图片和表情不能超过10张。";
                     result = 3;
