@@ -264,7 +264,11 @@ namespace IMControl
             Img_FontBlod.IsChecked = fontStyleInfo.IsBold;
             Img_FontItalic.IsChecked = fontStyleInfo.IsItalic;
             Img_FontUnderline.IsChecked = fontStyleInfo.IsUnderline;
-            (Img_FontColor as DropDownColorPicker.CustomColorPicker).SelectedColor = (Color)ColorConverter.ConvertFromString(fontStyleInfo?.Foreground);
+            // A style without a colour keeps the picker's current colour.
+            if (fontStyleInfo.Foreground != null)
+            {
+                (Img_FontColor as DropDownColorPicker.CustomColorPicker).SelectedColor = (Color)ColorConverter.ConvertFromString(fontStyleInfo.Foreground);
+            }
         }
     }
 }

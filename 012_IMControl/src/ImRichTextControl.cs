@@ -310,13 +310,16 @@ namespace IMControl
                 // differently from lifting a personal mute.
                 txtpromptMsg.Text = oldvalue == IMUIInputMsgType.AllForbid ? "主讲已取消全员禁言" : "已取消禁言";
                 // The "unmuted" prompt stays up for 5 seconds. Only then are the send button,
-                // toolbar and input box enabled again. The delay runs on a pool thread, and
-                // Dispatcher.Invoke brings the UI changes back to the UI thread.
+                // toolbar and input box enabled again, unless a new mute came in meanwhile. The
+                // delay runs on a pool thread, and Dispatcher.Invoke brings the UI changes back to
+                // the UI thread.
                 Task.Run(async () =>
                 {
                     await Task.Delay(5000);
                     Dispatcher.Invoke(() =>
                     {
+                        if (InputMessageType != IMUIInputMsgType.Input)
+                            return;
                         border.Visibility = Visibility.Collapsed;
                         btnSend.IsEnabled = true;
                         imToolbar.IsEnabled = true;
@@ -352,7 +355,7 @@ namespace IMControl
         /// 声明消息发送属性
         /// </summary>
         public static readonly DependencyProperty SendItemsProperty =
-            DependencyProperty.Register("SendItems", typeof(IMSendResult), typeof(EmoticonControl));
+            DependencyProperty.Register("SendItems", typeof(IMSendResult), typeof(ImRichTextControl));
         /// <summary>
         ///消息发送属性
         /// </summary>
@@ -379,13 +382,12 @@ namespace IMControl
         private static void OnFontStyleSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var fontStyle = e.NewValue as FontStyleInfo;
-            fontStyleSetControl.FontStyleData = fontStyle;
+            ((ImRichTextControl)d).fontStyleSetControl.FontStyleData = fontStyle;
         }
         /// <summary>
-        /// This field is static, so the font control from the most recently templated instance is
-        /// the one used by every instance.
+        /// Each instance keeps the font control of its own template.
         /// </summary>
-        private static FontStyleSetControl fontStyleSetControl;
+        private FontStyleSetControl fontStyleSetControl;
         static ImRichTextControl()
         {
             FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(ImRichTextControl),
@@ -417,7 +419,8 @@ namespace IMControl
             if (window != null)
             {
                 // imclientProcess is released when the host window closes, not in Dispose, which
-                // only releases imageProcess.
+                // only releases imageProcess. Each load subscribes once.
+                window.Closed -= WindowOnClosed;
                 window.Closed += WindowOnClosed;
             }
 
