@@ -23,12 +23,13 @@ namespace IMControl.Helper
             //初始化缓存目录
             if (string.IsNullOrEmpty(tmpsavedir) || !File.Exists(fileName))
                 return false;
+            string newTrueFileName = null;
             try
             {
                 string extName = Path.GetExtension(fileName).ToLower();
 
                 var appCurrentPath = tmpsavedir;
-                string newTrueFileName = string.Format("{0}{1}{2}", appCurrentPath, Guid.NewGuid().ToString(), extName);
+                newTrueFileName = string.Format("{0}{1}{2}", appCurrentPath, Guid.NewGuid().ToString(), extName);
                 var tmpdir = Path.GetDirectoryName(newTrueFileName);
                 if (!Directory.Exists(tmpdir)) Directory.CreateDirectory(tmpdir);
                 File.Copy(fileName, newTrueFileName);
@@ -56,6 +57,9 @@ namespace IMControl.Helper
             }
             catch (Exception)
             {
+                // The temporary copy is removed as on success.
+                if (File.Exists(newTrueFileName))
+                    File.Delete(newTrueFileName);
                 // An existing smallFileName counts as success even when this run failed.
                 if (File.Exists(smallFileName))
                 {

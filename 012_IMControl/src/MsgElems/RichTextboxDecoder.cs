@@ -390,6 +390,7 @@ namespace IMControl.MsgElems
                 p.Add(new Run("["+ facetip+"]"));
                 return;
             }
+            idx = instance.Id;
 
             ImageExtendControl iexctol = new ImageExtendControl();
             iexctol.ImageExtendType = 0;

@@ -90,6 +90,8 @@ namespace MicroLecturer.ViewModel.Helper
             sv.Tag = rtb;
         
             _dict.GetOrAdd(rtb, new List<RichTextboxDecoder>());
+            // A box loaded again keeps its ScrollViewer, so the handler is not added twice.
+            sv.ScrollChanged -= SvOnScrollChanged;
             sv.ScrollChanged += SvOnScrollChanged;
           
         }
