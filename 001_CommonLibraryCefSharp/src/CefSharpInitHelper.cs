@@ -5,6 +5,7 @@ using Common.CommonLibrary;
 using CommonLibrary.CefSharp.Handler;
 using Registrar = Autofac.RegistrationExtensions;
 using System;
+using System.Configuration;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -34,10 +35,7 @@ namespace CommonLibrary.CefSharp
             settings.CefCommandLineArgs.Add("enable-begin-frame-scheduling", "1");
             settings.CefCommandLineArgs.Add("disable-gpu", "1");
             settings.CefCommandLineArgs.Add("--ignore-urlfetcher-cert-requests", "1");
-            settings.CefCommandLineArgs.Add("--disable-web-security", "1");
             settings.CefCommandLineArgs.Add("touch-events", "enabled");
-            settings.CefCommandLineArgs.Add("allow-file-access-from-files", "enabled");
-            settings.CefCommandLineArgs.Add("allow-universal-access-from-files", "enabled");
             settings.CefCommandLineArgs.Add("--disable-features", "OutOfBlinkCors");
 
             if (debugPort > 0)
@@ -58,6 +56,13 @@ namespace CommonLibrary.CefSharp
 
 
             Cef.Initialize(settings, false, browserProcessHandler: null);
+
+            // Web security stays on; only the H5 site of the settings may call the service of the settings across origins.
+            if (Uri.TryCreate(ConfigurationManager.AppSettings["h5Url"], UriKind.Absolute, out var h5Uri)
+                && Uri.TryCreate(ConfigurationManager.AppSettings["serviceUrl"], UriKind.Absolute, out var serviceUri))
+            {
+                Cef.AddCrossOriginWhitelistEntry(h5Uri.GetLeftPart(UriPartial.Authority), serviceUri.Scheme, serviceUri.Host, false);
+            }
         }
 
         private static Assembly Resolver(object sender, ResolveEventArgs args)

@@ -7,7 +7,7 @@ using System.Text;
 namespace CefSharp
 {
     /// <summary>
-    /// 内核全局入口：不启动内核，只保存初始化时的设置
+    /// 内核全局入口：不启动内核，只保存初始化时的设置与登记的跨域放行
     /// </summary>
     public static class Cef
     {
@@ -27,6 +27,18 @@ namespace CefSharp
         public static bool Initialize(CefSettings settings, bool performDependencyCheck = true, IBrowserProcessHandler browserProcessHandler = null)
         {
             Settings = settings;
+            return true;
+        }
+
+        /// <summary>
+        /// AddCrossOriginWhitelistEntry 登记的跨域放行：来源、目标协议、目标域名、是否含子域名
+        /// </summary>
+        public static IList<(string SourceOrigin, string TargetProtocol, string TargetDomain, bool AllowTargetSubdomains)> CrossOriginWhitelist { get; }
+            = new List<(string, string, string, bool)>();
+
+        public static bool AddCrossOriginWhitelistEntry(string sourceOrigin, string targetProtocol, string targetDomain, bool allowTargetSubdomains)
+        {
+            CrossOriginWhitelist.Add((sourceOrigin, targetProtocol, targetDomain, allowTargetSubdomains));
             return true;
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Specialized;
+using System.Configuration;
 using Autofac;
 using CefSharp;
 using Common.CommonLibrary.Extensions;
@@ -36,8 +37,23 @@ namespace MicroLecturer.Tests.H5
             public IBrowserHost GetHost() => null;
         }
 
+        /// <summary>
+        /// 程序设置里写入 H5 站点与服务接口的地址，运行 action 后清空
+        /// </summary>
+        private static void WithSiteSettings(Action action)
+        {
+            ConfigurationManager.AppSettings["h5Url"] = "http://127.0.0.1:8081";
+            ConfigurationManager.AppSettings["serviceUrl"] = "http://localhost:8082";
+            try { action(); }
+            finally
+            {
+                ConfigurationManager.AppSettings["h5Url"] = null;
+                ConfigurationManager.AppSettings["serviceUrl"] = null;
+            }
+        }
+
         [Fact]
-        public void RequestHandler_SendsServiceTokenAsAuthorizationOnlyWhenThereIsOne()
+        public void RequestHandler_SendsServiceTokenOnlyWhenThereIsOne_AndOnlyToTheHostsOfTheSettings() => WithSiteSettings(() =>
         {
             var client = new DefaultServiceClient();
             var builder = new ContainerBuilder();
@@ -47,14 +63,21 @@ namespace MicroLecturer.Tests.H5
             var resource = container.Resolve<IRequestHandler>()
                 .GetResourceRequestHandler(null, null, null, null, true, false, null, ref disable);
 
-            var request = new FakeRequest();
+            var request = new FakeRequest { Url = "http://127.0.0.1:8081/login/index.html" };
             Assert.Equal(CefReturnValue.Continue, resource.OnBeforeResourceLoad(null, null, null, request, null));
             Assert.Null(request.Headers["Authorization"]);
 
             client.InitToken("u1", "tok-1");
             resource.OnBeforeResourceLoad(null, null, null, request, null);
             Assert.Equal("tok-1", request.Headers["Authorization"]);
-        }
+            var api = new FakeRequest { Url = "http://localhost:8082/api/user" };
+            resource.OnBeforeResourceLoad(null, null, null, api, null);
+            Assert.Equal("tok-1", api.Headers["Authorization"]);
+
+            var other = new FakeRequest { Url = "https://cdn.example.com/lib.js" };
+            Assert.Equal(CefReturnValue.Continue, resource.OnBeforeResourceLoad(null, null, null, other, null));
+            Assert.Null(other.Headers["Authorization"]);
+        });
 
         [Fact]
         public void Notify_RepliesCodeMsgDataOnlyToCallbacksThatCanExecute()
@@ -114,6 +137,14 @@ namespace MicroLecturer.Tests.H5
             Assert.Equal(404, missing.StatusCode);
             dir.Delete(true);
         }
+
+        [Fact]
+        public void InitSettings_KeepsWebSecurity_AndLetsOnlyTheH5SiteReachTheService() => WithSiteSettings(() =>
+        {
+            CefSharpInitHelper.InitSettings(0);
+            Assert.DoesNotContain(Cef.Settings.CefCommandLineArgs.Keys, key => key.Contains("web-security") || key.Contains("access-from-files"));
+            Assert.Equal(new[] { ("http://127.0.0.1:8081", "http", "localhost", false) }, Cef.CrossOriginWhitelist);
+        });
 
         [Fact]
         public void OpenWindowModels_ReadAndWriteEnumsByWireText()
