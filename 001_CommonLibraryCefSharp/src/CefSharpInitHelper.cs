@@ -9,7 +9,6 @@ using System.Configuration;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Web;
 
 namespace CommonLibrary.CefSharp
 {
@@ -100,7 +99,7 @@ namespace CommonLibrary.CefSharp
         public IResourceHandler Create(IBrowser browser, IFrame frame, string schemeName, IRequest request)
         {
             var uri = new Uri(request.Url);
-            var localPath = HttpUtility.UrlDecode(uri.AbsolutePath);
+            var localPath = uri.LocalPath;
             var mimeType = Cef.GetMimeType(Path.GetExtension(localPath));
 
             if (File.Exists(localPath))

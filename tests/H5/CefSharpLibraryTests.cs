@@ -124,7 +124,7 @@ namespace MicroLecturer.Tests.H5
             Assert.Equal(("file", true, 9222), (scheme.SchemeName, scheme.IsLocal, Cef.Settings.RemoteDebuggingPort));
 
             var dir = Directory.CreateTempSubdirectory();
-            var path = Path.Combine(dir.FullName, "a page.html");
+            var path = Path.Combine(dir.FullName, "a+ page.html");
             File.WriteAllText(path, "<p>hi</p>");
             var found = (ResourceHandler)scheme.SchemeHandlerFactory.Create(null, null, "file", new FakeRequest { Url = new Uri(path).AbsoluteUri });
             using (var reader = new StreamReader(found.Stream))
