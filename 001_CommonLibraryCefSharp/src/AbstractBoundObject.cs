@@ -38,6 +38,7 @@ namespace CommonLibrary.CefSharp
 
 	    private void Control_Loaded(object sender, System.Windows.RoutedEventArgs e)
 	    {
+		    GetWindow().Closed -= OnClosed;
 		    GetWindow().Closed += OnClosed;
 	    }
 
