@@ -56,7 +56,6 @@ namespace MicroLecturer.Tests.Foundation
         [Fact]
         public void LoginInfo_TracksLoginAndExitsOnlyWhenLoggedIn()
         {
-            // Logined/Logouted use delegate BeginInvoke, which .NET 10 does not run; with no handler the state is tested.
             var info = new LoginInfo();
             var exits = 0;
             info.ExitLogined = hint => exits++;
@@ -68,6 +67,20 @@ namespace MicroLecturer.Tests.Foundation
             info.Param = null;
             Assert.False(info.IsLogin);
             Assert.Equal(1, exits);
+        }
+
+        [Fact]
+        public void LoginInfo_RaisesLoginAndLogoutToEveryHandler()
+        {
+            var info = new LoginInfo();
+            using var raised = new CountdownEvent(4);
+            info.Logined += i => raised.Signal();
+            info.Logined += i => raised.Signal();
+            info.Logouted += () => raised.Signal();
+            info.Logouted += () => raised.Signal();
+            info.Param = new LoginResultParam();
+            info.Param = null;
+            Assert.True(raised.Wait(5000));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 
 namespace Common.Model.Login
 {
@@ -58,11 +59,12 @@ namespace Common.Model.Login
                 {
                     if (old != null)
                     {
-                        // BeginInvoke raises the event on a thread-pool thread without waiting, so
-                        // handlers must marshal to the UI thread themselves. A multicast delegate
-                        // with more than one handler throws here, and asynchronous BeginInvoke is
-                        // unsupported on .NET Core, only on .NET Framework.
-                        Logouted?.BeginInvoke(null, null);
+                        // Each handler runs on a thread-pool thread without waiting, so handlers
+                        // must marshal to the UI thread themselves.
+                        foreach (Action handler in Logouted?.GetInvocationList() ?? new Delegate[0])
+                        {
+                            Task.Run(handler);
+                        }
                     }
                 }
                 else
@@ -75,7 +77,10 @@ namespace Common.Model.Login
                         // Fires only on the null-to-non-null transition; assigning a new param
                         // while already logged in replaces the state without raising Logined
                         // again.
-                        Logined?.BeginInvoke(this, null, null);
+                        foreach (Action<LoginInfo> handler in Logined?.GetInvocationList() ?? new Delegate[0])
+                        {
+                            Task.Run(() => handler(this));
+                        }
                     }
                 }
             }
