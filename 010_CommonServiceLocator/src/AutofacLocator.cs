@@ -20,12 +20,11 @@ namespace Common.ServiceLocator
 
         public static T ResolveScope<T>(this IContainer container)
         {
-            // The scope is disposed on return, so a disposable service it created is disposed
-            // before the caller uses it.
-            using (var scope = container.BeginLifetimeScope())
-            {
-                return scope.Resolve<T>();
-            }
+            // The scope outlives the call, so a disposable service it created stays usable; it is
+            // disposed with the container.
+            var scope = container.BeginLifetimeScope();
+            container.Disposer.AddInstanceForDisposal(scope);
+            return scope.Resolve<T>();
         }
     }
 }

@@ -1,4 +1,6 @@
 using System.ComponentModel;
+using Autofac;
+using Common.ServiceLocator;
 using Common.CommonLibrary.Extensions;
 using Common.CommonLibrary.Utils;
 using Common.Model.Login;
@@ -81,6 +83,15 @@ namespace MicroLecturer.Tests.Foundation
             info.Param = new LoginResultParam();
             info.Param = null;
             Assert.True(raised.Wait(5000));
+        }
+
+        [Fact]
+        public void ResolveScope_GivesAServiceNotYetDisposed()
+        {
+            var builder = new ContainerBuilder();
+            builder.RegisterType<MemoryStream>();
+            using var container = builder.Build();
+            Assert.True(container.ResolveScope<MemoryStream>().CanRead);
         }
     }
 }
