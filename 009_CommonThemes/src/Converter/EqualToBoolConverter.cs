@@ -43,9 +43,9 @@ namespace Common.Themes.Converter
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Returns the parameter whatever the value is, so a binding that pushes false back
-            // also writes the parameter.
-            return parameter;
+            // Only the control that becomes equal (true, or false when reversed) writes the
+            // parameter; the others leave the source alone.
+            return value is bool b && b != IsReserve ? parameter : Binding.DoNothing;
         }
     }
 }

@@ -54,12 +54,21 @@ namespace Common.Themes.Helper
             SetCornerRadius(br, str);
             // Each style change resets CornerRadius, so the filter is applied again. Setting
             // CornerRadius in SetCornerRadius raises this notification once more, and that call
-            // writes the same values.
-            DependencyPropertyDescriptor.FromProperty(Border.CornerRadiusProperty, typeof(Border))
-                .AddValueChanged(br, (sender, args) =>
-                {
-                    SetCornerRadius(br, str);
-                });
+            // writes the same values. The descriptor holds the Border strongly, so the listener is
+            // removed on Unloaded and added again on the next Loaded.
+            var descriptor = DependencyPropertyDescriptor.FromProperty(Border.CornerRadiusProperty, typeof(Border));
+            EventHandler changed = (sender, args) =>
+            {
+                SetCornerRadius(br, str);
+            };
+            descriptor.AddValueChanged(br, changed);
+            RoutedEventHandler unloaded = null;
+            unloaded = (sender, args) =>
+            {
+                descriptor.RemoveValueChanged(br, changed);
+                br.Unloaded -= unloaded;
+            };
+            br.Unloaded += unloaded;
         }
 
         private static void SetCornerRadius(Border br, string str)
