@@ -76,6 +76,10 @@ namespace Common.Mvvm
     public partial class VModelBase
     {
         /// <summary>
+        /// 气泡提示次数，计时任务据此只隐藏最后一次的气泡
+        /// </summary>
+        private int bubbleShown;
+        /// <summary>
         /// 展示气泡消息
         /// </summary>
         /// <param name="text">消息内容</param>
@@ -87,16 +91,16 @@ namespace Common.Mvvm
             this.BubbleType = type;
             this.BubbleActiveTime = activeTime;
             this.BubbleIsBusy = true;
-            // Each call starts its own timer task. A bubble shown during an earlier bubble's wait
-            // can be hidden early when that earlier task wakes and clears BubbleIsBusy.
+            // Each call starts its own timer task; only the task of the latest bubble hides it, so
+            // an earlier task waking does not hide a newer bubble.
+            var shown = System.Threading.Interlocked.Increment(ref bubbleShown);
             Task.Factory.StartNew(() =>
               {
-                  // Sleep reads BubbleActiveTime when the task runs, not the activeTime argument,
-                  // so a later ShowBubble call can change the wait of an already scheduled task.
-                  System.Threading.Thread.Sleep(this.BubbleActiveTime);
+                  System.Threading.Thread.Sleep(activeTime);
                   // This runs on a thread-pool thread, so PropertyChanged is raised off the UI
                   // thread.
-                  this.BubbleIsBusy = false;
+                  if (shown == System.Threading.Volatile.Read(ref bubbleShown))
+                      this.BubbleIsBusy = false;
               });
         }
         /// <summary>

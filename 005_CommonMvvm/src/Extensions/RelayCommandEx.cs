@@ -110,13 +110,16 @@ namespace Common.Mvvm.Extensions
         {
             return System.Threading.Tasks.Task.Run(async () =>
             {
-                // The check and the set below are separate lock acquisitions. Two calls racing at
-                // this point can both pass the check.
-                if (IsExecuting)
-                    return;
+                // The check and the set share one lock acquisition, so of two racing calls only
+                // one passes.
+                lock (_SyncLock)
+                {
+                    if (_IsExecuting)
+                        return;
+                    _IsExecuting = true;
+                }
                 try
                 {
-                    IsExecuting = true;
                     // This awaits the dispatcher operation, so IsExecuting stays true until the
                     // action finishes on the UI thread. If Application.Current is null, awaiting a
                     // null operation throws NullReferenceException.
@@ -131,7 +134,8 @@ namespace Common.Mvvm.Extensions
                 finally
                 {
                     IsExecuting = false;
-                    CommandManager.InvalidateRequerySuggested();
+                    // Requery is raised on the UI thread, where the bound controls listen.
+                    DispatcherHelper.InvokeAsync(CommandManager.InvalidateRequerySuggested);
                 }
             }).ConfigureAwait(true);
         }
