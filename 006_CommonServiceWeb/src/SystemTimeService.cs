@@ -37,9 +37,12 @@ namespace Common.ServiceWeb
         {
             // Once a server time has been fetched the stopwatch keeps running, so later calls
             // never contact the server again unless UpdateSystemTime is called.
-            if (_swTime.IsRunning)
+            lock (_swTime)
             {
-                return _time.AddTicks(_swTime.Elapsed.Ticks);
+                if (_swTime.IsRunning)
+                {
+                    return _time.AddTicks(_swTime.Elapsed.Ticks);
+                }
             }
             var taskSource = new TaskCompletionSource<DateTime>();
             var task = taskSource.Task;
@@ -59,9 +62,12 @@ namespace Common.ServiceWeb
         /// <returns></returns>
         public ValueTask<DateTime> GetSystemDateTimeAsync()
         {
-            if (_swTime.IsRunning)
+            lock (_swTime)
             {
-                return new ValueTask<DateTime>(_time.AddTicks(_swTime.Elapsed.Ticks));
+                if (_swTime.IsRunning)
+                {
+                    return new ValueTask<DateTime>(_time.AddTicks(_swTime.Elapsed.Ticks));
+                }
             }
             // Until a fetch succeeds every call goes to the server; on failure the local clock is
             // returned and nothing is cached.
@@ -76,9 +82,14 @@ namespace Common.ServiceWeb
             var nullableDateTime = await GetServerTimeDataAsync();
             if (nullableDateTime != null)
             {
-                _time = nullableDateTime.Value;
-                _swTime.Restart();
-                return _time;
+                // Base time and stopwatch change together, so a reader never adds the old elapsed
+                // time to the new base.
+                lock (_swTime)
+                {
+                    _time = nullableDateTime.Value;
+                    _swTime.Restart();
+                }
+                return nullableDateTime.Value;
             }
             return DateTime.Now;
         }
