@@ -1,4 +1,6 @@
 using System.ComponentModel;
+using Autofac;
+using Common.ServiceLocator;
 using Common.CommonLibrary.Extensions;
 using Common.CommonLibrary.Utils;
 using Common.Model.Login;
@@ -56,7 +58,6 @@ namespace MicroLecturer.Tests.Foundation
         [Fact]
         public void LoginInfo_TracksLoginAndExitsOnlyWhenLoggedIn()
         {
-            // Logined/Logouted use delegate BeginInvoke, which .NET 10 does not run; with no handler the state is tested.
             var info = new LoginInfo();
             var exits = 0;
             info.ExitLogined = hint => exits++;
@@ -68,6 +69,29 @@ namespace MicroLecturer.Tests.Foundation
             info.Param = null;
             Assert.False(info.IsLogin);
             Assert.Equal(1, exits);
+        }
+
+        [Fact]
+        public void LoginInfo_RaisesLoginAndLogoutToEveryHandler()
+        {
+            var info = new LoginInfo();
+            using var raised = new CountdownEvent(4);
+            info.Logined += i => raised.Signal();
+            info.Logined += i => raised.Signal();
+            info.Logouted += () => raised.Signal();
+            info.Logouted += () => raised.Signal();
+            info.Param = new LoginResultParam();
+            info.Param = null;
+            Assert.True(raised.Wait(5000));
+        }
+
+        [Fact]
+        public void ResolveScope_GivesAServiceNotYetDisposed()
+        {
+            var builder = new ContainerBuilder();
+            builder.RegisterType<MemoryStream>();
+            using var container = builder.Build();
+            Assert.True(container.ResolveScope<MemoryStream>().CanRead);
         }
     }
 }
