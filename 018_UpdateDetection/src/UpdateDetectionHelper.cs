@@ -79,6 +79,11 @@ namespace UpdateDetection
             {
                 CheckUpdate(result);
             }
+            else
+            {
+                //获取更新信息失败也通知宿主，登录后检测时继续运行
+                this.OnUpdateDetectionCompleted(this.isLogin ? UpdateDetection.Enum.UpdateStatus.GetUpdateErrorLogin : UpdateDetection.Enum.UpdateStatus.GetUpdateErrorUnLogin);
+            }
         }
 
         /// <summary>
@@ -348,7 +353,7 @@ namespace UpdateDetection
             }
             catch (Exception ex)
             {
-                var err = string.Format("对云平台数据更新判断出错：" + ex);
+                var err = string.Format("对云平台数据更新判断出错：{0}", ex);
                 Instance.ShowLog(this.GetType(), err);
                 parseResult = false;
             }

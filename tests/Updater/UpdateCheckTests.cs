@@ -1,5 +1,8 @@
+using System.Net;
 using System.Reflection;
+using System.Text;
 using UpdateDetection;
+using UpdateDetection.Common;
 using UpdateDetection.Enum;
 using UpdateDetection.Model;
 using Xunit;
@@ -66,12 +69,32 @@ namespace MicroLecturer.Tests.Updater
         }
 
         [Fact]
-        public void RedisErrorOrHttpError_GivesNoEvent()
+        public void RedisErrorOrHttpError_StillLetsHostRun()
         {
-            Assert.Null(Check(3).done);
-            var (done, hints, _) = Check(2, httpStatus: 500);
-            Assert.Null(done);
+            var (done, hints, _) = Check(3);
+            Assert.Equal((UpdateStatus.GetUpdateErrorLogin, true, false), (done.Status, done.IsRun, done.IsExit));
+            (done, hints, _) = Check(2, httpStatus: 500);
+            Assert.Equal((UpdateStatus.GetUpdateErrorLogin, true, false), (done.Status, done.IsRun, done.IsExit));
             Assert.Contains(hints, h => h.StartsWith("获取云中心更新信息失败"));
+        }
+
+        [Fact]
+        public void ReplyWithoutCharset_IsReadAsUtf8()
+        {
+            using var listener = new HttpListener();
+            var address = $"http://127.0.0.1:{TestServer.FreePort()}/";
+            listener.Prefixes.Add(address);
+            listener.Start();
+            Task.Run(() =>
+            {
+                var context = listener.GetContext();
+                var data = Encoding.UTF8.GetBytes("{\"changeNote\":\"修复\"}");
+                context.Response.ContentType = "application/json";
+                context.Response.OutputStream.Write(data, 0, data.Length);
+                context.Response.Close();
+            });
+
+            Assert.Equal("{\"changeNote\":\"修复\"}", WebRequestHelper.HttpGet(address));
         }
     }
 }

@@ -143,9 +143,9 @@ namespace UpdateDetection.Common
                 }
                 using (Stream stream2 = stream)
                 {
-                    // Uses the charset reported by the server; an empty or unknown charset makes
-                    // GetEncoding throw.
-                    using (StreamReader streamReader = new StreamReader(stream2, Encoding.GetEncoding(httpWebResponse.CharacterSet)))
+                    // Uses the charset reported by the server, or UTF-8 when it reports none; an
+                    // unknown charset makes GetEncoding throw.
+                    using (StreamReader streamReader = new StreamReader(stream2, string.IsNullOrEmpty(httpWebResponse.CharacterSet) ? Encoding.UTF8 : Encoding.GetEncoding(httpWebResponse.CharacterSet)))
                     {
                         text = streamReader.ReadToEnd();
                     }
