@@ -92,5 +92,41 @@ namespace MicroLecturer.Tests.Updater
             (done, _) = RunUpdate(zip);
             Assert.Equal((FileUpdateStatus.Faild, "未找到更新文件，更新失败！"), (done.FileUpdateStatus, done.Argment));
         }
+
+        [Fact]
+        public void FileUpdate_CorruptZip_Fails()
+        {
+            var zip = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".zip");
+            File.WriteAllText(zip, "not a zip");
+
+            var (done, _) = RunUpdate(zip);
+
+            Assert.Equal((FileUpdateStatus.Faild, "文件更新失败！"), (done.FileUpdateStatus, done.Argment));
+        }
+
+        [Fact]
+        public void FileUpdate_CopyFailsMidway_RestoresOverwrittenFile()
+        {
+            var zip = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".zip");
+            using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+            {
+                foreach (var name in new[] { "UpdTestOld.txt", "UpdTestBad/x.txt" })
+                {
+                    using var writer = new StreamWriter(archive.CreateEntry(name).Open());
+                    writer.Write("new");
+                }
+            }
+            var old = Path.Combine(BaseDir, "UpdTestOld.txt");
+            File.WriteAllText(old, "old");
+            var blocked = Directory.CreateDirectory(Path.Combine(BaseDir, @"UpdTestBad\x.txt"));
+
+            var (done, _) = RunUpdate(zip);
+
+            Assert.Equal(FileUpdateStatus.Faild, done.FileUpdateStatus);
+            Assert.Equal("old", File.ReadAllText(old));
+            File.Delete(old);
+            blocked.Delete();
+            Directory.Delete(Path.Combine(BaseDir, "UpdTestBad"), true);
+        }
     }
 }

@@ -113,7 +113,28 @@ namespace UpdateDepend.Common
 
                     IoHelper.DeleteDirectory(UpdateHelper.GetUpdateFileDecomPath());
                     IoHelper.DeleteFile(fileName);
-                    IoHelper.DeleteDirectory(UpdateHelper.GetBackupFilePath());
+                    //还原已被覆盖的原文件；有文件还原失败时保留备份
+                    string backupPath = UpdateHelper.GetBackupFilePath();
+                    bool isRestored = true;
+                    if (IoHelper.IsExistDirectory(backupPath))
+                    {
+                        foreach (string backupFile in Directory.GetFiles(backupPath, "*", SearchOption.AllDirectories))
+                        {
+                            try
+                            {
+                                File.Copy(backupFile, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, backupFile.Substring(backupPath.Length + 1)), true);
+                            }
+                            catch (Exception ex)
+                            {
+                                isRestored = false;
+                                LogHelper.ErrorLog(this.GetType(), "还原文件失败", ex);
+                            }
+                        }
+                    }
+                    if (isRestored)
+                    {
+                        IoHelper.DeleteDirectory(backupPath);
+                    }
 
                     Thread.Sleep(100);
                     OnFileUpdateCompleted(FileUpdateStatus.Faild, "文件更新失败！");
@@ -183,6 +204,13 @@ namespace UpdateDepend.Common
 
                 if (!UpdateHelper.GetNotUpdateFileList().Exists(m => string.Format("{0}{1}", AppDomain.CurrentDomain.BaseDirectory, m).ToLower() == copyFileName.ToLower()))
                 {
+                    //覆盖前备份原文件，更新失败时还原
+                    if (IoHelper.IsExistsFile(copyFileName))
+                    {
+                        string backupFileName = Path.Combine(UpdateHelper.GetBackupFilePath(), copyFileName.Substring(AppDomain.CurrentDomain.BaseDirectory.Length));
+                        IoHelper.CreateDirectory(Path.GetDirectoryName(backupFileName));
+                        File.Copy(copyFileName, backupFileName, true);
+                    }
                     File.Copy(path, copyFileName, true);
                     fileCount = 1;
 

@@ -28,6 +28,7 @@ namespace Update.Common
             catch (Exception e)
             {
                 LogHelper.ErrorLog(typeof(ZipFileHelper), "#32#Decompression#", e);
+                throw;
             }
         }
     }
