@@ -48,7 +48,7 @@ namespace UpdateDepend.Common
 
                 //创建EventLog对象，如果不存在则会创建YNSoft，如果存在的话则不会创建
 
-                EventLog eventLog = new EventLog(appName);
+                using EventLog eventLog = new EventLog(appName);
                 if (!EventLog.SourceExists(source))
                 {
                     EventLog.CreateEventSource(source, appName);

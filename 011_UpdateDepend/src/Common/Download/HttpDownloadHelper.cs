@@ -148,7 +148,8 @@ namespace UpdateDepend.Common.Download
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(url);
             httpRequest.UserAgent = "Mozilla/5.0 (Windows NT 6.1; Win64; x64; rv:67.0) Gecko/20100101 Firefox/67.0";
 
-            Stream netStream = httpRequest.GetResponse().GetResponseStream();
+            using WebResponse response = httpRequest.GetResponse();
+            using Stream netStream = response.GetResponseStream();
 
             int readSize = 0;
             while (blockSize > 0)

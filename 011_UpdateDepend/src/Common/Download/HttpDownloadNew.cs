@@ -112,6 +112,8 @@ namespace UpdateDepend.Common.Download
                 {
                     if (IsCancelDownload)
                     {
+                        //中止请求，之后到达的响应不再留下未关闭的连接
+                        request.Abort();
                         OnDownloadCompleted(DownloadStatus.CancelDownload);
                         return;
                     }
@@ -208,6 +210,11 @@ namespace UpdateDepend.Common.Download
                         }
                     }
 
+                }
+                //在此写出缓存，写入失败（如磁盘已满）报下载失败
+                if (downloadFileStream != null)
+                {
+                    downloadFileStream.Flush();
                 }
             }
             catch (Exception e)

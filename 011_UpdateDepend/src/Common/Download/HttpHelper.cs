@@ -12,15 +12,15 @@ namespace UpdateDepend.Common.Download
         /// <returns></returns>
         public static string GetTimeStr(TimeSpan time)
         {
-            // Spans over 3 days show a fixed message; below that only Hours, Minutes and Seconds
-            // print, so a 1.5-day span shows "12:00:00" with the 24 hours dropped.
+            // Spans over 3 days show a fixed message; below that the whole hours, minutes and
+            // seconds print, so a 1.5-day span shows "36:00:00".
             if (time.TotalDays > 3)
             {
                 return "超过3天";
             }
             else
             {
-                return string.Format("{0:00}:{1:00}:{2:00}", time.Hours, time.Minutes, time.Seconds);
+                return string.Format("{0:00}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds);
             }
         }
         /// <summary>
