@@ -568,8 +568,8 @@ namespace IMControl.ViewModes
 					var watch = new Stopwatch();
 					watch.Start();
 					ComLogHelper.Info(GetType(), "#438#download large img....1..#id=" + fid + ",url=" + downloadurl);
-					var savepath = GetFileSaveDir(IMSaveDataType.Image, convid);
-					savepath = savepath + fid;
+					// 建好会话的图片目录，大图下载到打开的路径
+					GetFileSaveDir(IMSaveDataType.Image, convid);
 					var res = await DownLoadNormalImage(downloadurl, tempFilePath);
 					ComLogHelper.Info(GetType(), $"#438#download large img...2..#id={fid},size={downloadurl},耗时(ms)={watch.ElapsedMilliseconds}#");
 					watch.Stop();

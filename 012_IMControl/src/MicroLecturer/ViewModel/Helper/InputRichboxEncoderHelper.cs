@@ -195,7 +195,15 @@ namespace MicroLecturer.ViewModel.Helper
             List<Elem> datas = new List<Elem>();
             Block block;
             StringBuilder builder = new StringBuilder();
-
+            // 已读出的文字先作为一条文本元素加入，再加入其后的图片或元素
+            void FlushText()
+            {
+                if (builder.Length > 0)
+                {
+                    datas.Add(GetTextDecode(builder.ToString()));
+                    builder.Clear();
+                }
+            }
 
             for (int index = 0; index < blockCount; index++)
             {
@@ -223,12 +231,7 @@ namespace MicroLecturer.ViewModel.Helper
                         Elem para = ProcessSelectedInline(inline, ref builder);
                         if (para != null)
                         {
-                            string part = builder.ToString();
-                            if (!string.IsNullOrEmpty(part))
-                            {
-                                datas.Add(InputRichboxEncoderHelper.GetTextDecode(part));
-                                builder.Clear();
-                            }
+                            FlushText();
                             datas.Add(para);
                         }
                     }
@@ -240,11 +243,7 @@ namespace MicroLecturer.ViewModel.Helper
                     if (container.Child is Image image)
                     {
                         // Text read before the picture is sent ahead of it.
-                        if (builder.Length > 0)
-                        {
-                            datas.Add(GetTextDecode(builder.ToString()));
-                            builder.Clear();
-                        }
+                        FlushText();
                         ImageElem imageEle = GetImageEncoder(image);
                         datas.Add(imageEle);
                     }
@@ -288,11 +287,7 @@ namespace MicroLecturer.ViewModel.Helper
                     else
                     {
                         // Text read before the section is sent ahead of its elements.
-                        if (builder.Length > 0)
-                        {
-                            datas.Add(GetTextDecode(builder.ToString()));
-                            builder.Clear();
-                        }
+                        FlushText();
                         datas.AddRange(subData);
                     }
                 }
