@@ -1,7 +1,6 @@
 using MicroLecturerLive.Models.Live;
 using System.ComponentModel;
 using MicroLecturerLive.Models.Converter;
-using MicroLecturerLive.Models.Live;
 using Newtonsoft.Json;
 #pragma warning disable CS1591
 

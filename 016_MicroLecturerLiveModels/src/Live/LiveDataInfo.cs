@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System;
 using MicroLecturerLive.Models.Enums;
-using Newtonsoft.Json;
 
 namespace MicroLecturerLive.Models.Live
 {

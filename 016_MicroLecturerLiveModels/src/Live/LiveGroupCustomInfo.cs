@@ -1,8 +1,6 @@
 using MicroLecturerLive.Models.Enums;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using MicroLecturerLive.Models.Enums;
-using Newtonsoft.Json;
 
 namespace MicroLecturerLive.Models.Live
 {

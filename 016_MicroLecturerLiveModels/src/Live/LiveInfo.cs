@@ -1,7 +1,6 @@
 using MicroLecturerLive.Models.Enums;
 using Newtonsoft.Json;
 using System;
-using Newtonsoft.Json;
 #pragma warning disable CS1591
 
 namespace MicroLecturerLive.Models.Live

@@ -1,8 +1,6 @@
 using Common.Model.Login;
 using MicroLecturerLive.Models.Enums;
 using Newtonsoft.Json;
-using MicroLecturerLive.Models.Enums;
-using Newtonsoft.Json;
 #pragma warning disable CS1591
 
 namespace MicroLecturerLive.Models.Live
