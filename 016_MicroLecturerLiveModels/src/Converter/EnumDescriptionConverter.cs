@@ -41,7 +41,7 @@ namespace MicroLecturerLive.Models.Converter
 
             // When no Description matches, FirstOrDefault returns null and the property is left
             // without a valid value.
-            object obj = Enum.GetValues(objectType)
+            return Enum.GetValues(objectType)
                                 .Cast<Enum>()
                                 .FirstOrDefault(t =>
                                 {
@@ -50,7 +50,6 @@ namespace MicroLecturerLive.Models.Converter
 
                                     return attribute.Description == description;
                                 });
-            return obj;
         }
 
         public override bool CanConvert(Type objectType)
