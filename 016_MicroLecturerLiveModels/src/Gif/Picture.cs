@@ -17,7 +17,7 @@ namespace MicroLecturerLive.Models.Gif {
             get {
                 // Null or empty gives false. The case-insensitive match is anywhere in the string,
                 // so "a.GIF?x=1" counts.
-                if (!string.IsNullOrEmpty(this.ImageUri) && this.ImageUri.ToString().ToLower().Contains(".gif")) {
+                if (!string.IsNullOrEmpty(this.ImageUri) && this.ImageUri.ToLower().Contains(".gif")) {
                     return true; 
                 }
                 return false; 
