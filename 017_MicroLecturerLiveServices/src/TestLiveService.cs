@@ -18,7 +18,6 @@ namespace MicroLecturerLive.Services
         /// </summary>
         public Task<LiveInfo> GetLiveInfo(string id)
         {
-            int fee = 10;
             return Task.FromResult(new LiveInfo
             {
                 Id = id,
@@ -35,7 +34,7 @@ namespace MicroLecturerLive.Services
                 TeacherUserName = "test02",
                 StartTime = DateTime.Now.AddMinutes(10),
                 LiveStatus = LiveStatusEnum.Running,
-                LiveFee = fee,
+                LiveFee = 10,
                 LiveNature = LiveNature.Free,
                 LiveType = LiveType.Live,
                 LiveWay = LiveWay.Public,
