@@ -135,7 +135,7 @@ namespace MicroLecturerLive.Services
         /// </summary>
         public Task<PlatformType?> GetUserPlatformType(string groupId, string imId)
         {
-            var tStr = Task.Run(async () =>
+            var tPlatform = Task.Run(async () =>
             {
                 var urlStr = "timusergroupstate/" + groupId + "/" + imId;
 
@@ -151,7 +151,7 @@ namespace MicroLecturerLive.Services
 
             // Reading Result blocks the caller until one task finishes, so this method returns
             // only after the lookup or the 500 ms delay completes.
-            return Task.WhenAny(tStr, tNull).Result;
+            return Task.WhenAny(tPlatform, tNull).Result;
         }
     }
 }
