@@ -32,14 +32,14 @@ namespace MicroLecturer.Services
         {
             try
             {
-                var z = IMManager.Init(appId);
+                var initialized = IMManager.Init(appId);
                 // Handlers are attached only after Init returns without throwing. If Init throws,
                 // none are attached.
                 _timClient.NetworkStatusChanged += ImOnNetworkStatusChanged;
                 _timClient.GroupTipsEvent += ImOnGroupTipsEvent;
                 _timClient.ReceiveMessage += ImOnReceiveMessage;
                 _timClient.Log += ImOnLog;
-                return z;
+                return initialized;
             }
             catch (Exception)
             {
@@ -114,10 +114,10 @@ namespace MicroLecturer.Services
         /// </summary>
         public event TimNetworkStatusChangedHandle TimNetworkStatusChanged;
 
-        private void ImOnNetworkStatusChanged(TIMNetworkStatus obj)
+        private void ImOnNetworkStatusChanged(TIMNetworkStatus status)
         {
             // Raised on the client's thread, like TimGetMsg.
-            TimNetworkStatusChanged?.Invoke(obj);
+            TimNetworkStatusChanged?.Invoke(status);
         }
 
 
@@ -139,7 +139,7 @@ namespace MicroLecturer.Services
         /// <summary>
         /// SDK LOG
         /// </summary>
-        private void ImOnLog(TIMLogLevel arg1, string arg2)
+        private void ImOnLog(TIMLogLevel level, string log)
         {
         }
     }
