@@ -70,7 +70,7 @@ namespace MicroLecturer.Services
         {
             // Only the second tuple item is passed on, so any status in the first item is dropped.
             // The array may be null.
-            return (await _timClient.GetJoinGroupList()).Item2 ?? null;
+            return (await _timClient.GetJoinGroupList()).Item2;
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace MicroLecturer.Services
         /// </summary>
         public async Task<ConvInfo[]> TimGetConvsAsync()
         {
-            return (await _timClient.GetConvList()).Item2 ?? null;
+            return (await _timClient.GetConvList()).Item2;
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace MicroLecturer.Services
         /// </summary>
         public async Task<GroupMemberInfo[]> TimGetGroupMemberAsync(string groupId)
         {
-            return (await _timClient.GroupGetMemberInfoList(groupId)).Item2 ?? null;
+            return (await _timClient.GroupGetMemberInfoList(groupId)).Item2;
         }
 
 
