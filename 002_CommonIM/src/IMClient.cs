@@ -473,14 +473,14 @@ namespace Common.IM
             // A callback error code still comes back with Result = Success. Result only reports
             // whether the request was accepted, so callers must check ErrCode to tell whether the
             // operation itself worked.
-            if (callbackInfo.Code.IsCodeSuccess(out var timErrCode2))
+            if (callbackInfo.Code.IsCodeSuccess(out var errCode))
             {
                 return CreateSuccessResultInfo(callbackInfo.JsonParam);
             }
             return new CommResultInfo()
             {
                 Result = TIMResult.Success,
-                ErrCode = timErrCode2,
+                ErrCode = errCode,
                 ErrDesc = callbackInfo.Desc
             };
         }
