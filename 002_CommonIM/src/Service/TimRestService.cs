@@ -82,17 +82,17 @@ namespace Common.IM.Service
 
             // The keys To_Account and IsNeedDetail are the field names the query state endpoint
             // reads from the JSON body.
-            var ss = new System.Collections.Hashtable
+            var body = new System.Collections.Hashtable
             {
                 { "To_Account", accounts },
                 { "IsNeedDetail",needDetail}
             };
 
-            var qp = ss.JsonSerializeObject();
+            var bodyJson = body.JsonSerializeObject();
             // GetRequestParams throws when appId is null or empty, so the request is never sent
             // without an app id.
-            var p = GetRequestParams();
-            var result = await WebRequestHelper.PostJson(IMAddress, method, qp, p);
+            var requestParams = GetRequestParams();
+            var result = await WebRequestHelper.PostJson(IMAddress, method, bodyJson, requestParams);
             return result.JsonDeserializeObject<TimResetApiResultInfo<TimUserStatus[]>>();
         }
 
