@@ -46,8 +46,7 @@ namespace Common.IM.Extensions
             // Each call creates a new encoder without a byte-order mark, so the bytes carry no
             // preamble.
             UTF8Encoding utf8 = new UTF8Encoding();
-            Byte[] encodedBytes = utf8.GetBytes(unicodeString);
-            return encodedBytes;
+            return utf8.GetBytes(unicodeString);
         }
 
         /// <summary>

@@ -103,8 +103,7 @@ namespace Common.IM.Service
             var router = $"messages/read/{chanel}/{msgtype}";
             // The task is returned without awaiting, so exceptions surface when the caller awaits
             // it.
-            var response = _serviceClient.Post<JsonResponseResultBase<string>>(router);
-            return response;
+            return _serviceClient.Post<JsonResponseResultBase<string>>(router);
 
         }
     }
