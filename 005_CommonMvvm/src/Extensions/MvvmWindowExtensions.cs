@@ -190,11 +190,11 @@ namespace Common.Mvvm.Extensions
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="t"></param>
-        /// <param name="minButtonName"></param>
+        /// <param name="maxButtonName"></param>
         /// <returns></returns>
-        public static T RegisterMaxButton<T>(this T t, string minButtonName = "BtnMax") where T : Window
+        public static T RegisterMaxButton<T>(this T t, string maxButtonName = "BtnMax") where T : Window
         {
-            return RegisterCustomButton(t, minButtonName, () =>
+            return RegisterCustomButton(t, maxButtonName, () =>
             {
                 if (t.WindowState == WindowState.Maximized)
                 {
