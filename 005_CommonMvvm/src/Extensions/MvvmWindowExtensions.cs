@@ -235,7 +235,7 @@ namespace Common.Mvvm.Extensions
             // exist before then. A missing element is skipped without an error.
             t.Loaded += (sender, args) =>
             {
-                var br = t.FindVisualChildByName<T1>(elementName) as T1;
+                var br = t.FindVisualChildByName<T1>(elementName);
                 if (br == null)
                 {
                     return;
