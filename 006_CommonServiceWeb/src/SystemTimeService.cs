@@ -79,17 +79,17 @@ namespace Common.ServiceWeb
         /// </summary>
         public async Task<DateTime> UpdateSystemTime()
         {
-            var nullableDateTime = await GetServerTimeDataAsync();
-            if (nullableDateTime != null)
+            var serverTime = await GetServerTimeDataAsync();
+            if (serverTime != null)
             {
                 // Base time and stopwatch change together, so a reader never adds the old elapsed
                 // time to the new base.
                 lock (_swTime)
                 {
-                    _time = nullableDateTime.Value;
+                    _time = serverTime.Value;
                     _swTime.Restart();
                 }
-                return nullableDateTime.Value;
+                return serverTime.Value;
             }
             return DateTime.Now;
         }
