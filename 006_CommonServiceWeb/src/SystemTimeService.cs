@@ -45,7 +45,6 @@ namespace Common.ServiceWeb
                 }
             }
             var taskSource = new TaskCompletionSource<DateTime>();
-            var task = taskSource.Task;
             // Runs the async fetch on the thread pool so blocking on Result does not deadlock a
             // caller holding a synchronization context.
             Task.Run(async () =>
@@ -53,7 +52,7 @@ namespace Common.ServiceWeb
                 var result = await GetSystemDateTimeAsync().ConfigureAwait(false);
                 taskSource.SetResult(result);
             });
-            return task.Result;
+            return taskSource.Task.Result;
         }
 
         /// <summary>
