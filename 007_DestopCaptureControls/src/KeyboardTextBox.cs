@@ -37,13 +37,13 @@ namespace DestopCapture.Controls
             int keyNum = (int)e.Key;
             TextBox textBox = e.OriginalSource as TextBox;
             // Key values 44 through 69 are A through Z, whose names are a single letter.
-            if (keyNum >= 44 && keyNum <= 69)
+            if (keyNum >= (int)Key.A && keyNum <= (int)Key.Z)
             {
                 textBox.Text = (e.Key).ToString();
                 // Puts the caret after the one-character text.
                 textBox.Select(1, 0);
             }
-            else if (keyNum >= 34 && keyNum <= 43)
+            else if (keyNum >= (int)Key.D0 && keyNum <= (int)Key.D9)
             {
                 //Numbers are keynumber 34...43.
                 //Remove "D" before the number
