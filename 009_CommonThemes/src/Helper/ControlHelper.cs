@@ -107,9 +107,9 @@ namespace Common.Themes.Helper
          
         public static readonly DependencyProperty IsAllowDragTitleProperty =
             DependencyProperty.RegisterAttached("IsAllowDragTitle", typeof(bool),
-                typeof(ControlHelper), new PropertyMetadata(false, PropertyChangedCallback));
+                typeof(ControlHelper), new PropertyMetadata(false, IsAllowDragTitlePropertyChangedCallback));
 
-        private static void PropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void IsAllowDragTitlePropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             if(!(e.NewValue is bool val))
             {
