@@ -609,9 +609,9 @@ namespace Common.Themes.Helper
             for(var i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
             {
                 var child = VisualTreeHelper.GetChild(parent, i);
-                if(child is T va && va.GetValue(FrameworkElement.NameProperty) as string == name)
+                if(child is T element && element.GetValue(FrameworkElement.NameProperty) as string == name)
                 {
-                    return child as T;
+                    return element;
                 }
                 else
                 {
