@@ -45,7 +45,6 @@ namespace Common.ServiceWeb
                 }
             }
             var taskSource = new TaskCompletionSource<DateTime>();
-            var task = taskSource.Task;
             // Runs the async fetch on the thread pool so blocking on Result does not deadlock a
             // caller holding a synchronization context.
             Task.Run(async () =>
@@ -53,7 +52,7 @@ namespace Common.ServiceWeb
                 var result = await GetSystemDateTimeAsync().ConfigureAwait(false);
                 taskSource.SetResult(result);
             });
-            return task.Result;
+            return taskSource.Task.Result;
         }
 
         /// <summary>
@@ -79,17 +78,17 @@ namespace Common.ServiceWeb
         /// </summary>
         public async Task<DateTime> UpdateSystemTime()
         {
-            var nullableDateTime = await GetServerTimeDataAsync();
-            if (nullableDateTime != null)
+            var serverTime = await GetServerTimeDataAsync();
+            if (serverTime != null)
             {
                 // Base time and stopwatch change together, so a reader never adds the old elapsed
                 // time to the new base.
                 lock (_swTime)
                 {
-                    _time = nullableDateTime.Value;
+                    _time = serverTime.Value;
                     _swTime.Restart();
                 }
-                return nullableDateTime.Value;
+                return serverTime.Value;
             }
             return DateTime.Now;
         }

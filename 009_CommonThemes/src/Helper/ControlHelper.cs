@@ -107,9 +107,9 @@ namespace Common.Themes.Helper
          
         public static readonly DependencyProperty IsAllowDragTitleProperty =
             DependencyProperty.RegisterAttached("IsAllowDragTitle", typeof(bool),
-                typeof(ControlHelper), new PropertyMetadata(false, PropertyChangedCallback));
+                typeof(ControlHelper), new PropertyMetadata(false, IsAllowDragTitlePropertyChangedCallback));
 
-        private static void PropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void IsAllowDragTitlePropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             if(!(e.NewValue is bool val))
             {
@@ -609,9 +609,9 @@ namespace Common.Themes.Helper
             for(var i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
             {
                 var child = VisualTreeHelper.GetChild(parent, i);
-                if(child is T va && va.GetValue(FrameworkElement.NameProperty) as string == name)
+                if(child is T element && element.GetValue(FrameworkElement.NameProperty) as string == name)
                 {
-                    return child as T;
+                    return element;
                 }
                 else
                 {
