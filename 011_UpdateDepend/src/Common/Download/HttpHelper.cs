@@ -46,11 +46,11 @@ namespace UpdateDepend.Common.Download
             }
             else if (innerfile >= 1048576 && innerfile < 1073741824)
             {
-                str = (innerfile / (double)1024 / (double)1024).ToString("F2") + " M";
+                str = (innerfile / (double)1024 / 1024).ToString("F2") + " M";
             }
             else if (innerfile >= 1073741824)
             {
-                str = (innerfile / (double)1024 / (double)1024 / (double)1024).ToString("F2") + " G";
+                str = (innerfile / (double)1024 / 1024 / 1024).ToString("F2") + " G";
             }
             return str;
         }
