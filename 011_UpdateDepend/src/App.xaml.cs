@@ -33,18 +33,18 @@ namespace UpdateDepend
                 LogHelper.InfoLog(this.GetType(), "下载参数：\r\n" + downParam);
                 //解析参数
                 var argJson = downParam;
-                var downDownload = SerializeHelper.JsonDeserialize<DownloadArg>(argJson);
+                var downloadArg = SerializeHelper.JsonDeserialize<DownloadArg>(argJson);
 
-	            bool ret = false;
+	            bool createdNew = false;
                 //启动更新进程
-                mutex = new Mutex(true, mutexStr, out ret);
-	            if (!ret)
+                mutex = new Mutex(true, mutexStr, out createdNew);
+	            if (!createdNew)
 	            {
 		            LogHelper.InfoLog(this.GetType(), "下载程序已经在运行");
 		            return;
 	            }
                 //打开UI
-                var downWin = new WinUpdate(downDownload);
+                var downWin = new WinUpdate(downloadArg);
 
 	            downWin.ShowDialog();
                 

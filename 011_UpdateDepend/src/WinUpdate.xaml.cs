@@ -240,16 +240,16 @@ namespace UpdateDepend
 
         private void ProDownload_OnValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            var num = 0;
+            var percent = 0;
             if (e.NewValue > proDownload.Maximum)
             {
-                num = 100;
+                percent = 100;
             }
             else
             {
-                num = (int) (e.NewValue*100/proDownload.Maximum);
+                percent = (int) (e.NewValue*100/proDownload.Maximum);
             }
-            txtDownloadProcess.Text = string.Format("总进度：{0}%", num);
+            txtDownloadProcess.Text = string.Format("总进度：{0}%", percent);
         }
 
         private void BtnTitleMinButton_Click(object sender, RoutedEventArgs e)

@@ -62,11 +62,11 @@ namespace UpdateDepend.Common
         /// 检验写文件权限
         /// </summary>
         /// <returns></returns>
-        public static bool CheckWriteFileAuthority(string fileName)
+        public static bool CheckWriteFileAuthority(string directory)
         {
             try
             {
-                string newFileName = string.Format("{0}\\{1}.txt", fileName, Guid.NewGuid().ToString());
+                string newFileName = string.Format("{0}\\{1}.txt", directory, Guid.NewGuid().ToString());
 
                 FileInfo fi = new FileInfo(newFileName);
                 StreamWriter sw = fi.AppendText();

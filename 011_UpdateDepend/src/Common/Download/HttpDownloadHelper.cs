@@ -184,12 +184,12 @@ namespace UpdateDepend.Common.Download
                             isSuccessDownload = false;
                             break;
                         }
-                        byte[] cc = new byte[readSize];
-                        Array.Copy(buff, 0, cc, 0, readSize);
+                        byte[] data = new byte[readSize];
+                        Array.Copy(buff, 0, data, 0, readSize);
 
                         queueDownloadArg.Enqueue(new DownloadParam()
                                                  {
-                                                     Data = cc,
+                                                     Data = data,
                                                      Offset = offset,
                                                      Length = readSize
                                                  });

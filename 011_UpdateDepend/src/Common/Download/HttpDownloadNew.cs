@@ -170,8 +170,8 @@ namespace UpdateDepend.Common.Download
                                 OnDownloadCompleted(DownloadStatus.Fail);
                                 return;
                             }
-                            byte[] cc = new byte[readSize];
-                            Array.Copy(buff, 0, cc, 0, readSize);
+                            byte[] data = new byte[readSize];
+                            Array.Copy(buff, 0, data, 0, readSize);
 
                             if (downloadFileStream == null)
                             {
@@ -187,7 +187,7 @@ namespace UpdateDepend.Common.Download
                                     return;
                                 }
                             }
-                            downloadFileStream.Write(cc, 0, readSize);
+                            downloadFileStream.Write(data, 0, readSize);
 
                             Thread.Sleep(1);
                         }
