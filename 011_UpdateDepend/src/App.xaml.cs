@@ -32,8 +32,7 @@ namespace UpdateDepend
                 var downParam = UpdateHelper.DecodeArg(args[0]);
                 LogHelper.InfoLog(this.GetType(), "下载参数：\r\n" + downParam);
                 //解析参数
-                var argJson = downParam;
-                var downloadArg = SerializeHelper.JsonDeserialize<DownloadArg>(argJson);
+                var downloadArg = SerializeHelper.JsonDeserialize<DownloadArg>(downParam);
 
 	            bool createdNew = false;
                 //启动更新进程
