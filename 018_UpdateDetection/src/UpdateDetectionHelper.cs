@@ -337,10 +337,10 @@ namespace UpdateDetection
                         parseResult = true;
                         break;
                     case JsonUpdateStatus.VersionHigh:
-                        string status = string.Empty;
+                        string newestVersion = string.Empty;
                         if (result.Result != null)
-                            status = result.Result.NewesProVersionCode;
-                        this.OnUpdateDetectionCompleted(UpdateDetection.Enum.UpdateStatus.VersionHigh, status);
+                            newestVersion = result.Result.NewesProVersionCode;
+                        this.OnUpdateDetectionCompleted(UpdateDetection.Enum.UpdateStatus.VersionHigh, newestVersion);
                         parseResult = true;
                         break;
                     case JsonUpdateStatus.DependError:

@@ -20,10 +20,10 @@ namespace UpdateDetection.Common
             T value = target;
             // Uses the runtime type, so a derived instance is serialised with its own contract; a
             // null target throws here.
-            var stream = new DataContractJsonSerializer(value.GetType());
+            var serializer = new DataContractJsonSerializer(value.GetType());
             using (MemoryStream memoery = new MemoryStream())
             {
-                stream.WriteObject(memoery, value);
+                serializer.WriteObject(memoery, value);
                 // The serializer writes UTF-8, so decoding with UTF-8 matches.
                 return Encoding.UTF8.GetString(memoery.ToArray());
             }
@@ -39,10 +39,10 @@ namespace UpdateDetection.Common
         {
             using (MemoryStream memoery = new MemoryStream(Encoding.UTF8.GetBytes(target)))
             {
-                var stream = new DataContractJsonSerializer(typeof(T));
+                var serializer = new DataContractJsonSerializer(typeof(T));
                 // Throws on malformed JSON; members missing from the JSON keep their default
                 // values.
-                return (T)stream.ReadObject(memoery);
+                return (T)serializer.ReadObject(memoery);
             }
         }
     }

@@ -37,13 +37,13 @@ namespace UpdateDetection.Common
             }
             Stopwatch watch = new Stopwatch();
             watch.Start();
-            string str2 = HttpGet(url);
+            string responseText = HttpGet(url);
             watch.Stop();
             if (isWriteUrl)
             {
                 System.Console.WriteLine("耗时：" + watch.Elapsed.TotalSeconds);
             }
-            return str2;
+            return responseText;
         }
 
         /// <summary>
@@ -88,8 +88,8 @@ namespace UpdateDetection.Common
                     {
                         stringBuilder.Append("&");
                     }
-                    string text = pars[key] == null ? string.Empty : pars[key].ToString();
-                    stringBuilder.Append(HttpUtility.UrlEncode(key) + "=" + HttpUtility.UrlEncode(text));
+                    string value = pars[key] == null ? string.Empty : pars[key].ToString();
+                    stringBuilder.Append(HttpUtility.UrlEncode(key) + "=" + HttpUtility.UrlEncode(value));
                 }
             }
             return stringBuilder.ToString();
@@ -141,11 +141,11 @@ namespace UpdateDetection.Common
                         stream = responseStream;
                         break;
                 }
-                using (Stream stream2 = stream)
+                using (Stream bodyStream = stream)
                 {
                     // Uses the charset reported by the server, or UTF-8 when it reports none; an
                     // unknown charset makes GetEncoding throw.
-                    using (StreamReader streamReader = new StreamReader(stream2, string.IsNullOrEmpty(httpWebResponse.CharacterSet) ? Encoding.UTF8 : Encoding.GetEncoding(httpWebResponse.CharacterSet)))
+                    using (StreamReader streamReader = new StreamReader(bodyStream, string.IsNullOrEmpty(httpWebResponse.CharacterSet) ? Encoding.UTF8 : Encoding.GetEncoding(httpWebResponse.CharacterSet)))
                     {
                         text = streamReader.ReadToEnd();
                     }
