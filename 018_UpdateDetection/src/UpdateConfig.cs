@@ -38,8 +38,7 @@ namespace UpdateDetection
         private string ReadIniValue(IniHelper ini, string name)
         {
             string section = @"PreUpdateInfo";
-            string valueStr = ini.IniReadValue(section, name);
-            return valueStr;
+            return ini.IniReadValue(section, name);
         }
 
         /// <summary>

@@ -17,13 +17,12 @@ namespace UpdateDetection.Common
         /// <returns></returns>
         public static string JsonSerialize<T>(T target)
         {
-            T value = target;
             // Uses the runtime type, so a derived instance is serialised with its own contract; a
             // null target throws here.
-            var serializer = new DataContractJsonSerializer(value.GetType());
+            var serializer = new DataContractJsonSerializer(target.GetType());
             using (MemoryStream memoery = new MemoryStream())
             {
-                serializer.WriteObject(memoery, value);
+                serializer.WriteObject(memoery, target);
                 // The serializer writes UTF-8, so decoding with UTF-8 matches.
                 return Encoding.UTF8.GetString(memoery.ToArray());
             }
