@@ -17,13 +17,12 @@ namespace UpdateDetection.Common
         /// <returns></returns>
         public static string JsonSerialize<T>(T target)
         {
-            T value = target;
             // Uses the runtime type, so a derived instance is serialised with its own contract; a
             // null target throws here.
-            var stream = new DataContractJsonSerializer(value.GetType());
+            var serializer = new DataContractJsonSerializer(target.GetType());
             using (MemoryStream memoery = new MemoryStream())
             {
-                stream.WriteObject(memoery, value);
+                serializer.WriteObject(memoery, target);
                 // The serializer writes UTF-8, so decoding with UTF-8 matches.
                 return Encoding.UTF8.GetString(memoery.ToArray());
             }
@@ -39,10 +38,10 @@ namespace UpdateDetection.Common
         {
             using (MemoryStream memoery = new MemoryStream(Encoding.UTF8.GetBytes(target)))
             {
-                var stream = new DataContractJsonSerializer(typeof(T));
+                var serializer = new DataContractJsonSerializer(typeof(T));
                 // Throws on malformed JSON; members missing from the JSON keep their default
                 // values.
-                return (T)stream.ReadObject(memoery);
+                return (T)serializer.ReadObject(memoery);
             }
         }
     }
