@@ -22,11 +22,11 @@ namespace CommonLibrary.CefSharp.Handler
 
         public void Start()
         {
-            var needLimst = Environment.OSVersion.Version.Major < 10
+            var isWindows81OrLater = Environment.OSVersion.Version.Major < 10
                                 ? Environment.OSVersion.Version is { } v && v.Major == 6 && v.Minor > 2
                                 : true;
 
-            if (!needLimst)
+            if (!isWindows81OrLater)
             {
                 return;
             }
