@@ -23,18 +23,18 @@ namespace CommonLibrary.CefSharp
             return res;
         }
 
-        public static void NotifySuccess(this IJavascriptCallback callback, object obj = null, string msg = null)
+        public static void NotifySuccess(this IJavascriptCallback callback, object data = null, string msg = null)
         {
-            var result = CreateSuccessCallbackInfo(obj, msg).JsonSerializeObject();
+            var result = CreateSuccessCallbackInfo(data, msg).JsonSerializeObject();
             if (callback.CanExecute)
             {
                 callback.ExecuteAsync(result);
             }
         }
 
-        public static void NotifyFail(this IJavascriptCallback callback, object obj = null, string msg = null, SendCode code = SendCode.Error)
+        public static void NotifyFail(this IJavascriptCallback callback, object data = null, string msg = null, SendCode code = SendCode.Error)
         {
-            var info = CreateFailCallbackInfo(obj, msg, code);
+            var info = CreateFailCallbackInfo(data, msg, code);
             if (callback.CanExecute)
             {
                 callback.ExecuteAsync(info.JsonSerializeObject());
@@ -43,22 +43,22 @@ namespace CommonLibrary.CefSharp
 
 
 
-        private static CallbackInfo<object> CreateFailCallbackInfo(object obj, string msg, SendCode code)
+        private static CallbackInfo<object> CreateFailCallbackInfo(object data, string msg, SendCode code)
         {
             return new CallbackInfo<object>()
             {
                 Code = code,
-                Data = obj,
+                Data = data,
                 Msg = msg
             };
         }
 
-        private static CallbackInfo<object> CreateSuccessCallbackInfo(object obj, string msg = null)
+        private static CallbackInfo<object> CreateSuccessCallbackInfo(object data, string msg = null)
         {
             return new CallbackInfo<object>()
             {
                 Code = SendCode.Success,
-                Data = obj,
+                Data = data,
                 Msg = msg
             };
         }
