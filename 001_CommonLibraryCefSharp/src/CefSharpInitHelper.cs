@@ -3,7 +3,6 @@ using CefSharp;
 using CefSharp.Wpf;
 using Common.CommonLibrary;
 using CommonLibrary.CefSharp.Handler;
-using Registrar = Autofac.RegistrationExtensions;
 using System;
 using System.Configuration;
 using System.IO;
@@ -85,11 +84,11 @@ namespace CommonLibrary.CefSharp
 
         public static ContainerBuilder RegisterCefSharpHandel(this ContainerBuilder builder)
         {
-            Registrar.RegisterType<CefCancelMenuHandler>(builder).As<IContextMenuHandler>();
-            Registrar.RegisterType<CefKeyboardHandler>(builder).As<IKeyboardHandler>();
-            Registrar.RegisterType<CefRequestHandler>(builder).As<IRequestHandler>();
-            Registrar.RegisterType<CefResourceRequestHandler>(builder).As<IResourceRequestHandler>();
-            Registrar.RegisterType<ForbidDragHandler>(builder).As<IDragHandler>();
+            builder.RegisterType<CefCancelMenuHandler>().As<IContextMenuHandler>();
+            builder.RegisterType<CefKeyboardHandler>().As<IKeyboardHandler>();
+            builder.RegisterType<CefRequestHandler>().As<IRequestHandler>();
+            builder.RegisterType<CefResourceRequestHandler>().As<IResourceRequestHandler>();
+            builder.RegisterType<ForbidDragHandler>().As<IDragHandler>();
             return builder;
         }
     }
