@@ -239,10 +239,10 @@ namespace MicroLecturerMessenger
 
         private void ExitProgram()
         {
-            FunctionEntityManager container = AutofacLocator.Current.Resolve<FunctionEntityManager>();
+            FunctionEntityManager functionEntityManager = AutofacLocator.Current.Resolve<FunctionEntityManager>();
             // Invoke runs CloseAll on the UI thread, so exit messages can be sent from any thread.
             this.Dispatcher.Invoke(() => {
-                container.CloseAll();
+                functionEntityManager.CloseAll();
             });
             CloseMutex();
         }
@@ -271,10 +271,10 @@ namespace MicroLecturerMessenger
             YNDataAnalytics analytics = null;
             try
             {
-                string mainDict = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Update\UpdateConfig.ini");
-                string productCode = IniHelper.ReadValue(mainDict, "PreUpdateInfo", "ProductCode");
-                string provisionCode = IniHelper.ReadValue(mainDict, "PreUpdateInfo", "ProVersionCode");
-                analytics = YNDataAnalyticsManager.GetYNDataAnalytics(JsonConvert.SerializeObject, ProductLine.巡课宝_探针端, productCode, provisionCode);
+                string updateConfigFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Update\UpdateConfig.ini");
+                string productCode = IniHelper.ReadValue(updateConfigFile, "PreUpdateInfo", "ProductCode");
+                string proVersionCode = IniHelper.ReadValue(updateConfigFile, "PreUpdateInfo", "ProVersionCode");
+                analytics = YNDataAnalyticsManager.GetYNDataAnalytics(JsonConvert.SerializeObject, ProductLine.巡课宝_探针端, productCode, proVersionCode);
                 YNDataAnalyticsLocator.SetCurrent(analytics);
             }
             catch (Exception ex)
