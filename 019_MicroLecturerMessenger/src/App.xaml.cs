@@ -141,7 +141,7 @@ namespace MicroLecturerMessenger
             {
                 _mainView = AutofacLocator.Current.Resolve<IMMsgMainView>();
                 _mainView.RunMode(0);
-                ((Window)_mainView).Show();
+                _mainView.Show();
                 // The handler is attached only after the main window is shown, so _mainView is set
                 // when it runs.
                 AutofacLocator.Current.Resolve<IMClient>().OtherPlaceLogin += () => {
