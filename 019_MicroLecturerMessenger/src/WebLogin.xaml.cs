@@ -29,8 +29,7 @@ namespace MicroLecturerMessenger
 
         private string GetLoginUrl()
         {   
-            string url = CommonDataHelper.H5Url + @"/login/index.html";
-            return url;
+            return CommonDataHelper.H5Url + @"/login/index.html";
         }
     }
 
