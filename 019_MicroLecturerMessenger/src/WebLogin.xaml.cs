@@ -1,3 +1,4 @@
+using Autofac;
 using CefSharp;
 using CommonLibrary.CefSharp;
 using CommonLibrary.CefSharp.Controls;
@@ -21,7 +22,7 @@ namespace MicroLecturerMessenger
             InitializeComponent();
             // Resolved through the global locator, so CreateContainer must have run before any
             // WebLogin is constructed.
-            _loginBound = Autofac.ResolutionExtensions.Resolve<LoginBoundObject>(AutofacLocator.Current);
+            _loginBound = AutofacLocator.Current.Resolve<LoginBoundObject>();
             _loginBound.Init(H5Control, GetLoginUrl());
         }
 
