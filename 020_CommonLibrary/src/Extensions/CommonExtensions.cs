@@ -46,7 +46,7 @@ namespace Common.CommonLibrary.Extensions
         {
             foreach (T item in Enum.GetValues(typeof(T)))
             {
-                if (((Enum)(object)item).GetDescription() == description)
+                if (item.GetDescription() == description)
                 {
                     return item;
                 }
