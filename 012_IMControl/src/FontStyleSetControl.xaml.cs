@@ -20,7 +20,7 @@ namespace IMControl
         /// The event bubbles, so containers up the tree can listen for changes without holding a
         /// reference to this toolbar.
         /// </summary>
-        public static readonly RoutedEvent StyleChangedEvent = (RoutedEvent)EventManager.RegisterRoutedEvent("OnFontStyleChanged",
+        public static readonly RoutedEvent StyleChangedEvent = EventManager.RegisterRoutedEvent("OnFontStyleChanged",
             RoutingStrategy.Bubble,
             typeof(RoutedPropertyChangedEventHandler<FontStyleInfo>), typeof(FontStyleSetControl));
 

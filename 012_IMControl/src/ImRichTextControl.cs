@@ -550,7 +550,6 @@ namespace IMControl
                     {
                         return;
                     }
-                    var index = (c as ListView).SelectedIndex;
                     var val = (c as ListView).SelectedValue;
                     QuickRelaySelectedItem = val?.ToString();
                 };

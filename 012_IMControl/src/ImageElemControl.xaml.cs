@@ -57,8 +57,7 @@ namespace IMControl
 
                 // The template must contain an ImageExtendControl named "imgui", or the
                 // subscription below throws.
-                var uielement = this.GetTemplateChild("imgui");
-                extendControl = uielement as ImageExtendControl;
+                extendControl = this.GetTemplateChild("imgui") as ImageExtendControl;
                 extendControl.OnFileLoadError += (sender, eargs) =>
                 {
                     // Source must be non-null when a load fails. A menu already created is kept,

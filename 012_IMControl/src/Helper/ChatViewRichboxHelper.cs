@@ -109,7 +109,6 @@ namespace IMControl.Helper
             {
                 try
                 {
-                    var width = _viewMessgeBox.ActualWidth;
                     var initblock = new RichTextboxDecoder(onemsg, headerNameBrush, contentBrush);
                     if (!add)
                     {
@@ -149,7 +148,6 @@ namespace IMControl.Helper
             // every message is added.
             await this._viewMessgeBox.Dispatcher.Invoke(async () =>
             {
-                var width = _viewMessgeBox.ActualWidth;
                 var onemsglst = msglst.ToList();
                 foreach (var onemsg in onemsglst)
                 {

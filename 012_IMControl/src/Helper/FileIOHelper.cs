@@ -28,8 +28,7 @@ namespace IMControl.Helper
             {
                 string extName = Path.GetExtension(fileName).ToLower();
 
-                var appCurrentPath = tmpsavedir;
-                newTrueFileName = string.Format("{0}{1}{2}", appCurrentPath, Guid.NewGuid().ToString(), extName);
+                newTrueFileName = string.Format("{0}{1}{2}", tmpsavedir, Guid.NewGuid().ToString(), extName);
                 var tmpdir = Path.GetDirectoryName(newTrueFileName);
                 if (!Directory.Exists(tmpdir)) Directory.CreateDirectory(tmpdir);
                 File.Copy(fileName, newTrueFileName);

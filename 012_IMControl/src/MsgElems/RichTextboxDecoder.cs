@@ -149,7 +149,6 @@ namespace IMControl.MsgElems
             if (timMessage.IMMessage.SenderProfile != null)
             {
                 nickname = timMessage.IMMessage.SenderProfile.NickName;
-                string faceurl = timMessage.IMMessage.SenderProfile.FaceUrl;
             }
 
             Span spanheader = new Span();

@@ -271,7 +271,7 @@ namespace IMControl.ViewModes
 		{
 			if(currentConvInfo == null) return;
 			string taskid = Guid.NewGuid().ToString();
-			var mssesage = (Message)null;
+			Message mssesage = null;
 			long seq = 1;
 			var block = viewRichTextBox.Document.Blocks.LastBlock as RichTextboxDecoder;
 			if(block != null)

@@ -78,7 +78,6 @@ namespace MicroLecturer.ViewModel.Helper
             // the box again.
             rtb.Loaded -= RtbOnLoaded;
             ScrollViewer sv = rtb.FindVisualChild<ScrollViewer>();
-            var n = VisualTreeHelper.GetChildrenCount(rtb);
         
             if (sv == null)
             {
