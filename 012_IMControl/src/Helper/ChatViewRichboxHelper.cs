@@ -21,9 +21,9 @@ namespace IMControl.Helper
 
         private readonly Brush headerNameBrush, contentBrush;
 
-        public ChatViewRichboxHelper(RichTextBox inputbox, Brush headername, Brush content)
+        public ChatViewRichboxHelper(RichTextBox viewbox, Brush headername, Brush content)
         {
-            this._viewMessgeBox = inputbox;
+            this._viewMessgeBox = viewbox;
             InitViewRichbox();
 
             // A null brush falls back to blue (#2C95F9) for names and black for content.

@@ -187,7 +187,7 @@ namespace IMControl.ViewModes
 		protected IMMessageModel CreateAShowMessage(Message message, bool ok)
 		{
 			if(message == null) return null;
-			var sendmessage = new IMMessageModel();
+			var showmessage = new IMMessageModel();
 
 			//非IMControl支持的消息类型直接过滤掉
 			var msgelem = message.Elems.FirstOrDefault();
@@ -199,7 +199,7 @@ namespace IMControl.ViewModes
 			}
 			if(itemtype == TIMElemType.GroupTips)
 			{
-				sendmessage.MsgType = (int)IMMessageType.MSG_TYPE_NOTICE;
+				showmessage.MsgType = (int)IMMessageType.MSG_TYPE_NOTICE;
 				string tempstr = null;
 				// 重新构建消息，组装用户名、班级名
 				var tipElem = msgelem as GroupTipsElem;
@@ -224,9 +224,9 @@ namespace IMControl.ViewModes
 				}
 				message.Elems = new Elem[] { new TextElem { Content = tempstr } };
 			}
-			sendmessage.IMMessage = message;
-			sendmessage.IsSuccess = ok;
-			return sendmessage;
+			showmessage.IMMessage = message;
+			showmessage.IsSuccess = ok;
+			return showmessage;
 		}
 
 		protected IMMessageModel CreateAShowMessage(IEnumerable<Message> lstmsgs, bool ok)
@@ -406,7 +406,7 @@ namespace IMControl.ViewModes
 
 		private static readonly long TimeGap = 6 * 24 * 60 * 60;
 
-		private bool IsServerTimeValid(long servertime)
+		private bool IsServerTimeExpired(long servertime)
 		{
 			var newdate = DateTimeUtil.DateTimeToTimeStamp(DateTime.Now);
 			long tgap = newdate - servertime;
@@ -517,7 +517,7 @@ namespace IMControl.ViewModes
 			var fileName = vmodel.FileInfoModel.FileName ?? imageElem.LargeId;
 			var dir = GetFileSaveDir(IMSaveDataType.Image, vmodel.IMMessage.ConvId);
 			dir = dir + fileName;
-			if(IsServerTimeValid(vmodel.IMMessage.ServerTime))
+			if(IsServerTimeExpired(vmodel.IMMessage.ServerTime))
 			{
 				//标记下载无效的图片
 				var downErrorDir = userDataSaveDir + "images\\downloadError.png";
@@ -789,7 +789,7 @@ namespace IMControl.ViewModes
 					realSavePath += imgelem.LargeId;
 					if(!File.Exists(realSavePath))
 					{
-						if(IsServerTimeValid(model.IMMessage.ServerTime))
+						if(IsServerTimeExpired(model.IMMessage.ServerTime))
 						{
 							model.FileInfoModel.TransferStatus = FileTransferStatus.FileOverDate;
 						}
@@ -839,7 +839,7 @@ namespace IMControl.ViewModes
 
 					if(isFileExist == false && string.IsNullOrEmpty(fileElem.Url) == false)
 					{
-						if(IsServerTimeValid(model.IMMessage.ServerTime))
+						if(IsServerTimeExpired(model.IMMessage.ServerTime))
 						{
 							model.FileInfoModel.TransferStatus = FileTransferStatus.FileOverDate;
 						}

@@ -102,7 +102,7 @@ namespace IMControl.MsgElems.Emoticon
         {
             try
             {
-                var query = from cm_FRIEND_TREEVIEW in XDocument.Load(_xmlPath).Descendants("Emoticons").Elements("Emoticon") select cm_FRIEND_TREEVIEW;
+                var query = from emoticon in XDocument.Load(_xmlPath).Descendants("Emoticons").Elements("Emoticon") select emoticon;
                 List<ImageClass> imagelist = new List<ImageClass>();
                 foreach (var tt in query)
                 {

@@ -117,10 +117,10 @@ namespace MicroLecturer.ViewModel.Helper
                 // ImageExtendControl counts.
                 if (inlineUIContainer.Child is Border)
                 {
-                    ImageExtendControl border = (inlineUIContainer.Child as Border).Child as ImageExtendControl;
-                    if (border != null)
+                    ImageExtendControl borderChild = (inlineUIContainer.Child as Border).Child as ImageExtendControl;
+                    if (borderChild != null)
                     {
-                        img = border;
+                        img = borderChild;
                     }
                 }
                 else if (inlineUIContainer.Child is ImageExtendControl extendControl)
@@ -228,11 +228,11 @@ namespace MicroLecturer.ViewModel.Helper
                             continue;
                         }
 
-                        Elem para = ProcessSelectedInline(inline, ref builder);
-                        if (para != null)
+                        Elem elem = ProcessSelectedInline(inline, ref builder);
+                        if (elem != null)
                         {
                             FlushText();
-                            datas.Add(para);
+                            datas.Add(elem);
                         }
                     }
                     continue;
@@ -498,9 +498,9 @@ namespace MicroLecturer.ViewModel.Helper
         /// <param name="rtb"></param>
         private static void ClearSection(RichTextBox rtb)
         {
-            var rect = new TextRange(rtb.Selection.Start, rtb.Selection.End);
-            rect.Text = "";
-            rtb.CaretPosition = rect.End;
+            var range = new TextRange(rtb.Selection.Start, rtb.Selection.End);
+            range.Text = "";
+            rtb.CaretPosition = range.End;
         }
 
         /// <summary>

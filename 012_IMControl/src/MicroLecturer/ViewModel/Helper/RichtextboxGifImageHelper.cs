@@ -124,17 +124,16 @@ namespace MicroLecturer.ViewModel.Helper
                     {
                         bool activeSetting = true;
         
-                        // beginRect is the decoder's end and endRect its start. For example, with
-                        // a viewport of 400 the lower bound is 450, so a decoder starting at Top
-                        // 460 stops.
-                        var beginRect = decoder.ContentEnd.GetCharacterRect(LogicalDirection.Forward);
-                        var endRect = decoder.ContentStart.GetCharacterRect(LogicalDirection.Forward);
+                        // For example, with a viewport of 400 the lower bound is 450, so a decoder
+                        // starting at Top 460 stops.
+                        var endRect = decoder.ContentEnd.GetCharacterRect(LogicalDirection.Forward);
+                        var startRect = decoder.ContentStart.GetCharacterRect(LogicalDirection.Forward);
         
-                        if (beginRect.Bottom <= topBoundary)
+                        if (endRect.Bottom <= topBoundary)
                         {
                             activeSetting = false;
                         }
-                        else if (endRect.Top >= downBoundary)
+                        else if (startRect.Top >= downBoundary)
                         {
                             activeSetting = false;
                         }
