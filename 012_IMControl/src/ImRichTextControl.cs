@@ -543,14 +543,14 @@ namespace IMControl
             var lstquickRelay = GetTemplateChild("quick_lst") as ListView;
             if (lstquickRelay != null)
             {
-                lstquickRelay.PreviewMouseUp += (c, objargs) =>
+                lstquickRelay.PreviewMouseUp += (list, args) =>
                 {
                     // Only clicks whose source is a visual element pick a quick reply.
-                    if (objargs.OriginalSource is DependencyObject == false)
+                    if (args.OriginalSource is DependencyObject == false)
                     {
                         return;
                     }
-                    var val = (c as ListView).SelectedValue;
+                    var val = (list as ListView).SelectedValue;
                     QuickRelaySelectedItem = val?.ToString();
                 };
             }
@@ -675,14 +675,14 @@ namespace IMControl
         /// <summary>
         /// 发送消息事件
         /// </summary>
-        /// <param name="temp"></param>
-        private void SendEvent(IMSendResult temp = null)
+        /// <param name="prepared"></param>
+        private void SendEvent(IMSendResult prepared = null)
         {
 
             IMSendResult sendObj = null;
             // Only typed messages are validated here. A prepared result, as SendFile passes, is
             // sent as it is.
-            if (temp == null)
+            if (prepared == null)
             {
                 //------------------数据检查---------------------------
                 //验证消息是否可发送
@@ -714,7 +714,7 @@ namespace IMControl
             }
             else
             {
-                sendObj = temp;
+                sendObj = prepared;
             }
             imclientProcess.SendToIM(sendObj);
         }

@@ -150,12 +150,12 @@ namespace IMControl
 
                 MenuItem copyMenu = new MenuItem();
                 copyMenu.Header = "复制";
-                copyMenu.Click += (sender, argsa) =>
+                copyMenu.Click += (sender, args) =>
                 {
                     // With no bitmap loaded, the click does nothing and stays unhandled.
                     if (extendControl.ImageBitmapData != null)
                     {
-                        argsa.Handled = true;
+                        args.Handled = true;
                         System.Windows.Clipboard.SetImage(extendControl.ImageBitmapData);
                     }
                 };

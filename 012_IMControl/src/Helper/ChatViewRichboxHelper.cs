@@ -35,7 +35,7 @@ namespace IMControl.Helper
             this._viewMessgeBox.ContextMenuOpening += ViewMessgeBoxOnContextMenuOpening;
             this._viewMessgeBox.Document.Blocks.Clear();
         }
-        private void ViewMessgeBoxOnContextMenuOpening(object sender1, ContextMenuEventArgs arg)
+        private void ViewMessgeBoxOnContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
             // The menu is rebuilt on every opening, so each one gets new MenuItem instances.
             this._viewMessgeBox.ContextMenu = ViewMessgeBoxRightButtonMenu();

@@ -48,10 +48,10 @@ namespace IMControl.Model
                     // Only a name with exactly three underscore-separated parts is shortened to
                     // its last part, e.g. "a_b_report.pdf" gives "report.pdf"; any other name,
                     // including one with more underscores, is returned whole.
-                    string[] arr1 = fileName.Split('_');
-                    if (arr1.Length == 3)
+                    string[] parts = fileName.Split('_');
+                    if (parts.Length == 3)
                     {
-                        return arr1[2];
+                        return parts[2];
                     }
                 }
                 return fileName;

@@ -45,9 +45,9 @@ namespace IMControl.MsgElems
         {
         }
 
-        public RichTextboxDecoder(IMMessageModel jsonTim, Brush heaernamec, Brush contentc)
+        public RichTextboxDecoder(IMMessageModel messageModel, Brush headerNameBrush, Brush contentBrush)
         {
-            timMessage = jsonTim;
+            timMessage = messageModel;
 
             // Taken anew by each instance, so a date change is seen. Headers strip this prefix from
             // their timestamps.
@@ -63,7 +63,7 @@ namespace IMControl.MsgElems
                 // Types below 1 get a sender header and content. Anything else takes the grey
                 // centred notice path.
                 if (timMessage.MsgType < 1)//可显示类型消息
-                    DecodeMessageUI(heaernamec, contentc);
+                    DecodeMessageUI(headerNameBrush, contentBrush);
                 else//系统消息
                     ApendSysMesg(timMessage.IMMessage);
             }
@@ -141,7 +141,7 @@ namespace IMControl.MsgElems
             }
         }
 
-        private Paragraph AddHeaderInfo(Brush heaernamec)
+        private Paragraph AddHeaderInfo(Brush headerNameBrush)
         {
             Paragraph headrgh = new Paragraph();
 
@@ -161,16 +161,16 @@ namespace IMControl.MsgElems
                 sdt = sdt.Replace(NowDateStr, "");
                 sdt = sdt.Trim();
             }
-            spanheader.Foreground = heaernamec;
+            spanheader.Foreground = headerNameBrush;
             spanheader.Inlines.Add(new Run(nickname));
             spanheader.Inlines.Add(new Run(" " + sdt));
             headrgh.Inlines.Add(spanheader);
             return headrgh;
         }
 
-        private void DecodeMessageUI(Brush heaernamec, Brush contentc)
+        private void DecodeMessageUI(Brush headerNameBrush, Brush contentBrush)
         {
-            Paragraph headrgh = AddHeaderInfo(heaernamec);
+            Paragraph headrgh = AddHeaderInfo(headerNameBrush);
             this.Blocks.Add(headrgh);
             Paragraph content = CreateContentParagraph();
             this.Blocks.Add(content);
@@ -181,7 +181,7 @@ namespace IMControl.MsgElems
                 switch (item.Type)
                 {
                     case TIMElemType.Text: //文本消息
-                        AppendText(content.Inlines, item, contentc);
+                        AppendText(content.Inlines, item, contentBrush);
                         break;
                     case TIMElemType.Custom: //自定义消息
                         CustomElem cm = item as CustomElem;
@@ -280,27 +280,27 @@ namespace IMControl.MsgElems
             Regex rg = new Regex(faceRegex);
             string content = elemContent.Content;
          
-            MatchCollection strs = rg.Matches(content);
+            MatchCollection matches = rg.Matches(content);
             // Matches never returns null. With no bracketed tag, the whole content becomes a
             // single styled span.
-            if (strs == null || strs.Count < 1)
+            if (matches == null || matches.Count < 1)
             {
                 SetContentStyle(parent, content, elemContent.Styles, ref contentDeaultColor);
                 return;
             }
             int nStart = 0;
             string strFace;
-            string lefts = null;
-            foreach (Match m in strs)
+            string textAfter = null;
+            foreach (Match m in matches)
             {
-                // lefts2 is the text between the previous match and this one. lefts is recomputed
-                // on every match, so after the loop it holds only the text after the last tag. For
-                // "hi[smile]yo": lefts2 "hi", tip "smile", lefts "yo", nStart 9.
-                string lefts2 = content.Substring(nStart, m.Index - nStart);
-                lefts = content.Substring(m.Index + m.Value.Length);
-                if (lefts2.Length > 0)
+                // textBefore is the text between the previous match and this one. textAfter is
+                // recomputed on every match, so after the loop it holds only the text after the
+                // last tag. For "hi[smile]yo": textBefore "hi", tip "smile", textAfter "yo", nStart 9.
+                string textBefore = content.Substring(nStart, m.Index - nStart);
+                textAfter = content.Substring(m.Index + m.Value.Length);
+                if (textBefore.Length > 0)
                 {
-                    SetContentStyle(parent, lefts2, elemContent.Styles, ref contentDeaultColor);
+                    SetContentStyle(parent, textBefore, elemContent.Styles, ref contentDeaultColor);
                 }
                 // Strips the enclosing brackets. "[]" yields an empty tip.
                 strFace = m.Value.Substring(1, m.Length - 2);
@@ -308,10 +308,10 @@ namespace IMControl.MsgElems
                 nStart = m.Index + m.Value.Length;
             }
 
-            // lefts is set only once a match was seen. An empty tail adds nothing.
-            if (lefts != null && lefts.Length > 0)
+            // textAfter is set only once a match was seen. An empty tail adds nothing.
+            if (textAfter != null && textAfter.Length > 0)
             {
-                SetContentStyle(parent, lefts, elemContent.Styles, ref contentDeaultColor);
+                SetContentStyle(parent, textAfter, elemContent.Styles, ref contentDeaultColor);
             }
         }
 
@@ -335,9 +335,9 @@ namespace IMControl.MsgElems
                 {
                     // Content that can't be read as TextElemContent is shown as one plain span
                     // with no emoticon replacement.
-                    TextElemContent robj = ctd.Content.JsonDeserializeObject<TextElemContent>();
+                    TextElemContent textContent = ctd.Content.JsonDeserializeObject<TextElemContent>();
 
-                    AppendText(parent, robj, contentDeaultColor);
+                    AppendText(parent, textContent, contentDeaultColor);
                 }
                 catch (Exception)//兼容以前文本格式
                 {
@@ -367,16 +367,16 @@ namespace IMControl.MsgElems
                 return;
             }
 
-            ImageExtendControl iexctol = new ImageExtendControl();
-            iexctol.ImageExtendType = 0;
-            iexctol.FaceCode = idx;
-            iexctol.Stretch = Stretch.Uniform;
-            iexctol.GifSource = instance.FacePath;
+            ImageExtendControl faceImage = new ImageExtendControl();
+            faceImage.ImageExtendType = 0;
+            faceImage.FaceCode = idx;
+            faceImage.Stretch = Stretch.Uniform;
+            faceImage.GifSource = instance.FacePath;
             // Emoticons use a fixed 40x40 box. Uniform keeps their aspect ratio inside it.
-            iexctol.Width = 40;
-            iexctol.Height = 40;
-            p.Add(iexctol);
-            showItem = iexctol;
+            faceImage.Width = 40;
+            faceImage.Height = 40;
+            p.Add(faceImage);
+            showItem = faceImage;
         }
 
         public void AppendFace(InlineCollection p,string facetip)
@@ -391,15 +391,15 @@ namespace IMControl.MsgElems
             }
             idx = instance.Id;
 
-            ImageExtendControl iexctol = new ImageExtendControl();
-            iexctol.ImageExtendType = 0;
-            iexctol.FaceCode = idx;
-            iexctol.Stretch = Stretch.Uniform;
-            iexctol.GifSource = instance.FacePath;
-            iexctol.Width = 40;
-            iexctol.Height = 40;
-            p.Add(iexctol);
-            showItem = iexctol;
+            ImageExtendControl faceImage = new ImageExtendControl();
+            faceImage.ImageExtendType = 0;
+            faceImage.FaceCode = idx;
+            faceImage.Stretch = Stretch.Uniform;
+            faceImage.GifSource = instance.FacePath;
+            faceImage.Width = 40;
+            faceImage.Height = 40;
+            p.Add(faceImage);
+            showItem = faceImage;
         }
         
         //图片
@@ -514,8 +514,8 @@ namespace IMControl.MsgElems
             {
                 if (!Equals(block, this))
                 {
-                    RichTextboxDecoder tpr = block as RichTextboxDecoder;
-                    tpr?.Selected(false);
+                    RichTextboxDecoder decoder = block as RichTextboxDecoder;
+                    decoder?.Selected(false);
                 }
             }
 

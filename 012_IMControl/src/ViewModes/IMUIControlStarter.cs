@@ -104,9 +104,9 @@ namespace IMControl.ViewModes
 
 
 		//滚轮滚动读取历史消息
-		private void OnMouseWheel(int obj)
+		private void OnMouseWheel(int verticalOffset)
 		{
-			if(obj == 0)
+			if(verticalOffset == 0)
 			{
 				if(timer == null)
 				{
@@ -143,7 +143,7 @@ namespace IMControl.ViewModes
 			}
 			if(unread < 1)
 				return;
-			await GetMsgsFromTim2(msg, unread, false, true, false, 0);
+			await GetMsgsFromTimByLastMsg(msg, unread, false, true, false, 0);
 			checkMsgSeq = minv;
 		}
 
@@ -359,7 +359,7 @@ namespace IMControl.ViewModes
 					dir += largeElem.LargeId;
 					DownLoadImage(iMMessage, dir);
 				}
-				ImageAndFileAction2(iMMessage);
+				ImageAndFileAction(iMMessage);
 			}
 			else
 			{
@@ -371,7 +371,7 @@ namespace IMControl.ViewModes
 		}
 
 		//获取消息
-		protected async Task<bool> GetMsgsFromTim2(Message lastmsg, int unread = 5, bool isForward = true, bool isRemble = true, bool firstread = false, long lastseq = 0)
+		protected async Task<bool> GetMsgsFromTimByLastMsg(Message lastmsg, int unread = 5, bool isForward = true, bool isRemble = true, bool firstread = false, long lastseq = 0)
 		{
 			var param = new MsgGetMsgListParam();
 			param.IsRemble = isRemble;
@@ -432,14 +432,14 @@ namespace IMControl.ViewModes
 		public async void ReadLastMessageToView()
 		{
 			if(currentConvInfo == null) return;
-			await GetMsgsFromTim2(currentConvInfo.LastMsg, currentConvInfo.UnreadNum);
+			await GetMsgsFromTimByLastMsg(currentConvInfo.LastMsg, currentConvInfo.UnreadNum);
 			MessageReportReaded(currentConvInfo.LastMsg);
 		}
 		protected async void FirstGetMsg(Message lastmsg, int unreadcount)
 		{
 			if(currentConvInfo == null) return;
 			var lastseq = currentConvInfo.LastMsg != null ? currentConvInfo.ReadedSeq : 0;
-			await GetMsgsFromTim2(null, Get_Msg_Count, false, true, true, lastseq);
+			await GetMsgsFromTimByLastMsg(null, Get_Msg_Count, false, true, true, lastseq);
 			if(unreadcount > 0)
 			{
 				MessageReportReaded(lastmsg);
@@ -491,7 +491,7 @@ namespace IMControl.ViewModes
 					model = CreateAShowMessage(lstmsg, true);
 					if(model != null)
 					{
-						ImageAndFileAction2(model);
+						ImageAndFileAction(model);
 						models.Add(model);
 					}
 				}
@@ -548,12 +548,12 @@ namespace IMControl.ViewModes
 			ProcessOpenImage(dir);
 		}
 
-		private async void OpenImages(string convid, string fid, string downloadurl, int arg2 = 1)
+		private async void OpenImages(string convid, string fid, string downloadurl, int saveLocation = 1)
 		{
 			try
 			{
 				string tempFilePath = string.Empty;
-				if(arg2 == 1)
+				if(saveLocation == 1)
 				{
 					tempFilePath = userDataSaveDir + "\\images\\" + convid + "\\" + fid;
 				}
@@ -600,7 +600,7 @@ namespace IMControl.ViewModes
 			}
 		}
 
-		private async void ProcessOpenImage2(string imgpath)
+		private async void ProcessOpenImageInViewer(string imgpath)
 		{
 			try
 			{
@@ -757,7 +757,7 @@ namespace IMControl.ViewModes
 					}
 					if(queueMessage.TryDequeue(out model))
 					{
-						ImageAndFileAction2(model);
+						ImageAndFileAction(model);
 						viewRichboxHelper.AppendOneChatMessage(model);
 						Thread.Sleep(5);
 					}
@@ -772,7 +772,7 @@ namespace IMControl.ViewModes
 
 		//下载缩略图和原图
 		//下载文件
-		private void ImageAndFileAction2(IMMessageModel model)
+		private void ImageAndFileAction(IMMessageModel model)
 		{
 			if(model.IMMessage.Elems?.Length >= 1 && currentConvInfo != null)
 			{

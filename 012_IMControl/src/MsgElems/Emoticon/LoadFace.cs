@@ -104,15 +104,15 @@ namespace IMControl.MsgElems.Emoticon
             {
                 var query = from emoticon in XDocument.Load(_xmlPath).Descendants("Emoticons").Elements("Emoticon") select emoticon;
                 List<ImageClass> imagelist = new List<ImageClass>();
-                foreach (var tt in query)
+                foreach (var element in query)
                 {
                     ImageClass imagec = new ImageClass();
-                    imagec.tip = tt.Attribute("tip").Value;
-                    string faceFile = Path.Combine(RootPath, "Faces", dirName, tt.Attribute("frame").Value);
+                    imagec.tip = element.Attribute("tip").Value;
+                    string faceFile = Path.Combine(RootPath, "Faces", dirName, element.Attribute("frame").Value);
                     imagec.FacePath = faceFile;
-                    imagec.Id = tt.Attribute("id").Value;
-                    imagec.frame = tt.Attribute("frame").Value;
-                    imagec.shortcut = tt.Attribute("shortcut").Value;
+                    imagec.Id = element.Attribute("id").Value;
+                    imagec.frame = element.Attribute("frame").Value;
+                    imagec.shortcut = element.Attribute("shortcut").Value;
                     imagec.Type = type;  //根据数据填充
                     imagelist.Add(imagec);
                 }
