@@ -19,6 +19,7 @@ using System.Collections.Generic;
 using Common.IM.TIMEntity;
 using Common.CustomControls;
 using Newtonsoft.Json.Linq;
+using MicroLecturer.Model;
 
 namespace IMControl.MsgElems
 {
@@ -62,7 +63,7 @@ namespace IMControl.MsgElems
             {
                 // Types below 1 get a sender header and content. Anything else takes the grey
                 // centred notice path.
-                if (timMessage.MsgType < 1)//可显示类型消息
+                if (timMessage.MsgType < (int)IMMessageType.MSG_TYPE_NOTICE)//可显示类型消息
                     DecodeMessageUI(headerNameBrush, contentBrush);
                 else//系统消息
                     ApendSysMesg(timMessage.IMMessage);
@@ -191,11 +192,11 @@ namespace IMControl.MsgElems
                         // Data must be a JSON object with an integer "Type". Other values than 101
                         // and 102 add nothing.
                         int cmtype = cmobj.GetValue("Type").Value<int>();
-                        if (cmtype == 101)//消息\n换行
+                        if (cmtype == (int)CustomMessageType.LineBreak)//消息\n换行
                         {
                             content.Inlines.Add(new LineBreak());
                         }
-                        else if (cmtype == 102)//消息url
+                        else if (cmtype == (int)CustomMessageType.Hyperlink)//消息url
                         {
                             string txt = cmobj.GetValue("NavigateUri").ToString();
                             Hyperlink link = new Hyperlink();

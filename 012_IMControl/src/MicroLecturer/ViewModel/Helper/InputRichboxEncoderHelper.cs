@@ -20,6 +20,7 @@ using System.Windows.Documents;
 using System.Windows.Markup;
 using System.Windows.Media.Imaging;
 using IMControl.MsgElems.Emoticon;
+using MicroLecturer.Model;
 
 namespace MicroLecturer.ViewModel.Helper
 {
@@ -398,7 +399,7 @@ namespace MicroLecturer.ViewModel.Helper
             CustomElem elem = new CustomElem();
             JObject json = new JObject();
             json.Add("Text", "LineBreak");
-            json.Add("Type", 101);
+            json.Add("Type", (int)CustomMessageType.LineBreak);
             elem.Data = json.ToString();
             return elem;
         }
@@ -415,7 +416,7 @@ namespace MicroLecturer.ViewModel.Helper
             JObject json = new JObject();
             json.Add("NavigateUri", url);
             json.Add("Text", text);
-            json.Add("Type", 102);
+            json.Add("Type", (int)CustomMessageType.Hyperlink);
             elem.Data = json.ToString();
             return elem;
         }
