@@ -57,8 +57,7 @@ namespace IMControl
 
                 // The template must contain an ImageExtendControl named "imgui", or the
                 // subscription below throws.
-                var uielement = this.GetTemplateChild("imgui");
-                extendControl = uielement as ImageExtendControl;
+                extendControl = this.GetTemplateChild("imgui") as ImageExtendControl;
                 extendControl.OnFileLoadError += (sender, eargs) =>
                 {
                     // Source must be non-null when a load fails. A menu already created is kept,
@@ -151,12 +150,12 @@ namespace IMControl
 
                 MenuItem copyMenu = new MenuItem();
                 copyMenu.Header = "复制";
-                copyMenu.Click += (sender, argsa) =>
+                copyMenu.Click += (sender, args) =>
                 {
                     // With no bitmap loaded, the click does nothing and stays unhandled.
                     if (extendControl.ImageBitmapData != null)
                     {
-                        argsa.Handled = true;
+                        args.Handled = true;
                         System.Windows.Clipboard.SetImage(extendControl.ImageBitmapData);
                     }
                 };

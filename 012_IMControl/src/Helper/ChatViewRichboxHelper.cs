@@ -21,9 +21,9 @@ namespace IMControl.Helper
 
         private readonly Brush headerNameBrush, contentBrush;
 
-        public ChatViewRichboxHelper(RichTextBox inputbox, Brush headername, Brush content)
+        public ChatViewRichboxHelper(RichTextBox viewbox, Brush headername, Brush content)
         {
-            this._viewMessgeBox = inputbox;
+            this._viewMessgeBox = viewbox;
             InitViewRichbox();
 
             // A null brush falls back to blue (#2C95F9) for names and black for content.
@@ -35,7 +35,7 @@ namespace IMControl.Helper
             this._viewMessgeBox.ContextMenuOpening += ViewMessgeBoxOnContextMenuOpening;
             this._viewMessgeBox.Document.Blocks.Clear();
         }
-        private void ViewMessgeBoxOnContextMenuOpening(object sender1, ContextMenuEventArgs arg)
+        private void ViewMessgeBoxOnContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
             // The menu is rebuilt on every opening, so each one gets new MenuItem instances.
             this._viewMessgeBox.ContextMenu = ViewMessgeBoxRightButtonMenu();
@@ -109,7 +109,6 @@ namespace IMControl.Helper
             {
                 try
                 {
-                    var width = _viewMessgeBox.ActualWidth;
                     var initblock = new RichTextboxDecoder(onemsg, headerNameBrush, contentBrush);
                     if (!add)
                     {
@@ -149,7 +148,6 @@ namespace IMControl.Helper
             // every message is added.
             await this._viewMessgeBox.Dispatcher.Invoke(async () =>
             {
-                var width = _viewMessgeBox.ActualWidth;
                 var onemsglst = msglst.ToList();
                 foreach (var onemsg in onemsglst)
                 {

@@ -20,6 +20,7 @@ using System.Windows.Documents;
 using System.Windows.Markup;
 using System.Windows.Media.Imaging;
 using IMControl.MsgElems.Emoticon;
+using MicroLecturer.Model;
 
 namespace MicroLecturer.ViewModel.Helper
 {
@@ -117,10 +118,10 @@ namespace MicroLecturer.ViewModel.Helper
                 // ImageExtendControl counts.
                 if (inlineUIContainer.Child is Border)
                 {
-                    ImageExtendControl border = (inlineUIContainer.Child as Border).Child as ImageExtendControl;
-                    if (border != null)
+                    ImageExtendControl borderChild = (inlineUIContainer.Child as Border).Child as ImageExtendControl;
+                    if (borderChild != null)
                     {
-                        img = border;
+                        img = borderChild;
                     }
                 }
                 else if (inlineUIContainer.Child is ImageExtendControl extendControl)
@@ -228,11 +229,11 @@ namespace MicroLecturer.ViewModel.Helper
                             continue;
                         }
 
-                        Elem para = ProcessSelectedInline(inline, ref builder);
-                        if (para != null)
+                        Elem elem = ProcessSelectedInline(inline, ref builder);
+                        if (elem != null)
                         {
                             FlushText();
-                            datas.Add(para);
+                            datas.Add(elem);
                         }
                     }
                     continue;
@@ -398,7 +399,7 @@ namespace MicroLecturer.ViewModel.Helper
             CustomElem elem = new CustomElem();
             JObject json = new JObject();
             json.Add("Text", "LineBreak");
-            json.Add("Type", 101);
+            json.Add("Type", (int)CustomMessageType.LineBreak);
             elem.Data = json.ToString();
             return elem;
         }
@@ -415,7 +416,7 @@ namespace MicroLecturer.ViewModel.Helper
             JObject json = new JObject();
             json.Add("NavigateUri", url);
             json.Add("Text", text);
-            json.Add("Type", 102);
+            json.Add("Type", (int)CustomMessageType.Hyperlink);
             elem.Data = json.ToString();
             return elem;
         }
@@ -498,9 +499,9 @@ namespace MicroLecturer.ViewModel.Helper
         /// <param name="rtb"></param>
         private static void ClearSection(RichTextBox rtb)
         {
-            var rect = new TextRange(rtb.Selection.Start, rtb.Selection.End);
-            rect.Text = "";
-            rtb.CaretPosition = rect.End;
+            var range = new TextRange(rtb.Selection.Start, rtb.Selection.End);
+            range.Text = "";
+            rtb.CaretPosition = range.End;
         }
 
         /// <summary>
