@@ -10,7 +10,7 @@ using ReceivedArg = UpdateDepend.Models.DownloadArg;
 namespace MicroLecturer.Tests.Updater
 {
     /// <summary>
-    /// 011（Update.exe）：参数解码、下载、解压覆盖；两者都写在程序目录下的 Update\ 里，放在同一个类中依次运行
+    /// Update（Update.exe）：参数解码、下载、解压覆盖；两者都写在程序目录下的 Update\ 里，放在同一个类中依次运行
     /// </summary>
     public class UpdaterTests
     {
