@@ -11,14 +11,14 @@ using Xunit;
 namespace MicroLecturer.Tests.Chat
 {
     /// <summary>
-    /// 聊天面板（012）中不需要窗口的部分：文件发送检查、表情表、图片/文件元素的模型。
+    /// 聊天面板（IMControl）中不需要窗口的部分：文件发送检查、表情表、图片/文件元素的模型。
     /// </summary>
     public class ChatPanelTests
     {
         private static string RepoFile(string relative)
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "012_IMControl"))) dir = dir.Parent;
+            while (!Directory.Exists(Path.Combine(dir.FullName, "IMControl"))) dir = dir.Parent;
             return Path.Combine(dir.FullName, relative);
         }
 
@@ -53,7 +53,7 @@ namespace MicroLecturer.Tests.Chat
         [Fact]
         public void LoadFace_ReadsShippedTableAndFindsFaceByTip()
         {
-            LoadFace.FaceXmlStream = () => File.OpenRead(RepoFile("012_IMControl/Themes/Images/faces/Elfinface.xml"));
+            LoadFace.FaceXmlStream = () => File.OpenRead(RepoFile("IMControl/Themes/Images/faces/Elfinface.xml"));
             var faces = LoadFace.GetInstance();
 
             var smile = faces.GetFaceByTip("微笑");
@@ -63,7 +63,7 @@ namespace MicroLecturer.Tests.Chat
             Assert.Null(faces.GetFaceByTip("不存在"));
             // 每个表情的图片都随程序集提供
             foreach (var face in faces.LoadFaceImage())
-                Assert.True(File.Exists(RepoFile("012_IMControl/Themes/Images/faces/" + face.frame)), face.frame);
+                Assert.True(File.Exists(RepoFile("IMControl/Themes/Images/faces/" + face.frame)), face.frame);
         }
 
         [Fact]
@@ -125,7 +125,7 @@ namespace MicroLecturer.Tests.Chat
             image.FilePath = "C:/data/images/a.png";
             Assert.Empty(changed);
             foreach (var name in new[] { "fileLoading.png", "downloadError.png", "fileoverdate.jpg" })
-                Assert.True(File.Exists(RepoFile("012_IMControl/Themes/Images/msg/" + name)), name);
+                Assert.True(File.Exists(RepoFile("IMControl/Themes/Images/msg/" + name)), name);
         }
     }
 }
