@@ -12,7 +12,7 @@ using Xunit;
 namespace MicroLecturer.Tests.IM
 {
     /// <summary>
-    /// IMClient 与 014 的服务跑在 SDK 替身上。IMManager 会预加载 Windows DLL，所以从它之后开始：
+    /// IMClient 与 MicroLecturer.Services 的服务跑在 SDK 替身上。IMManager 会预加载 Windows DLL，所以从它之后开始：
     /// 像 IMManager.Init 那样调用 TIMInit（种子由 NATIVETIM_SEED 指定），再登录。
     /// 替身的状态是进程内的静态数据，所以这些用例都在这一个类里依次运行。
     /// </summary>
