@@ -1,4 +1,4 @@
-// 代替 TRTC SDK（ManageLiteAV.dll）的占位：只有 016 引用的类型，没有音视频功能
+// 代替 TRTC SDK（ManageLiteAV.dll）的占位：只有 MicroLecturerLive.Models 引用的类型，没有音视频功能
 namespace ManageLiteAV
 {
     /// <summary>
