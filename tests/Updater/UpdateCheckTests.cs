@@ -10,7 +10,7 @@ using Xunit;
 namespace MicroLecturer.Tests.Updater
 {
     /// <summary>
-    /// 018 的更新检测：ini 读取和窗口只在 Windows 上可用，测试从已读出的配置之后开始；
+    /// UpdateDetection 的更新检测：ini 读取和窗口只在 Windows 上可用，测试从已读出的配置之后开始；
     /// 提示窗口在这里加载不了 WPF，走到 ShowUpdateWindow 即算进入提示
     /// </summary>
     public class UpdateCheckTests
