@@ -17,7 +17,7 @@ namespace MicroLecturer.Tests.Updater
         private static readonly string BaseDir = AppDomain.CurrentDomain.BaseDirectory;
 
         [Fact]
-        public void ArgumentEncodedBy018_DecodesTo011DownloadArg()
+        public void ArgumentEncodedByUpdateDetection_DecodesToUpdaterDownloadArg()
         {
             var sent = new SentArg { StartName = @"C:\Program Files\My ""App""\App.exe", FileSize = 1234, DownloadUrl = "http://127.0.0.1:8080/center/file/download.htm?fastDFSId=a b", ProductCode = "P1", ProVersionCode = "0102004", MainProcessName = "App" };
 
